@@ -4,7 +4,7 @@ namespace Norbevel.Deluxe.UI
 	using System.ComponentModel;
 	using System.Drawing;
 	using System.Windows.Forms;
-	using PicControl;
+	using Norbevel.Deluxe.HW;
 
 	public class AddLWForm : System.Windows.Forms.Form
 	{

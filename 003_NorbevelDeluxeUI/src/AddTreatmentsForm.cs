@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
-using PHT;
+using Norbevel.Shell;
 using Norbevel;
 using LanraTec;
 

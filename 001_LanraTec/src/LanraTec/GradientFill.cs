@@ -14,6 +14,10 @@ namespace LanraTec
 	/// </summary>
 	public sealed class GradientFill
 	{
+		public GradientFill()
+		{
+		}
+
 		///<summary>
 		/// Fill the background using a gradient
 		///</summary>

@@ -9,6 +9,7 @@ using System;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
+using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
 
@@ -45,6 +46,10 @@ namespace Norbevel.Deluxe.UI
 		/// object.
 		/// </summary>
 		private static XmlSerializer setSer = null;
+
+		public DeluxeConfig()
+		{
+		}
 
 		/// <summary>
 		/// A missing key is first filled with the member's EnumDescription text, so the default
@@ -198,10 +203,13 @@ namespace Norbevel.Deluxe.UI
 			{
 				try
 				{
+					// DTD processing is prohibited and there is no resolver, so the file cannot
+					// pull in external entities.
 					using (TextReader tr = new StreamReader(file))
+					using (XmlReader xmlReader = XmlReader.Create(tr,
+						new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null }))
 					{
-						var strings = setSer.Deserialize(tr);
-						return (SerializableDictionary<string, string>)strings;
+						return (SerializableDictionary<string, string>)setSer.Deserialize(xmlReader);
 					}
 				}
 				catch (Exception ex)
