@@ -50,14 +50,14 @@ namespace Norbevel.Deluxe.UI
 			Cursor.Hide();
 
 			// Load localized strings into UI controls.
-			LED1Label.Text = DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.LED1);
-			LED2Label.Text = DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.LED2);
-			PowerLabel.Text = DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.POWER_PERCENT);
-			FreqLabel.Text = DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.FREQUENCY_HZ);
-			TimeLabel.Text = DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.DURATION_MINUTES);
-			CycleLabel.Text = DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.CYCLES);
-			StartButton.Text = DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.START);
-			CancelButton.Text = DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.CANCEL);
+			LED1Label.Text = DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.CustomTreatments_LED1Row);
+			LED2Label.Text = DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.CustomTreatments_LED2Row);
+			PowerLabel.Text = DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.CustomTreatments_PowerColumn);
+			FreqLabel.Text = DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.CustomTreatments_FrequencyColumn);
+			TimeLabel.Text = DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.CustomTreatments_DurationColumn);
+			CycleLabel.Text = DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.CustomTreatments_CyclesLabel);
+			StartButton.Text = DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.CustomTreatments_Start);
+			CancelButton.Text = DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.CustomTreatments_Cancel);
 		
 		}
 
@@ -121,7 +121,7 @@ namespace Norbevel.Deluxe.UI
 			Time2Button.Visible = false;
 
 			// Set title to treatment name.
-			this.Text = string.Format(DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.CUSTOMIZING), prog.Name);
+			this.Text = string.Format(DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.CustomTreatments_Title), prog.Name);
 
 			if (prog.Steps.Count > 0)
 			{
@@ -136,12 +136,12 @@ namespace Norbevel.Deluxe.UI
 				Freq1Button.Tag = step.FrequencyHz;
 				Time1Button.Tag = step.Duration;
 
-				Power1Button.Text = string.Format(DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.POWER_PERCENT_FORMAT), Power1Button.Tag);
+				Power1Button.Text = string.Format(DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.CustomTreatments_PowerButtonFormat), Power1Button.Tag);
 				// For a blue step the frequency button is disabled. Its Tag still holds the step's
 				// frequency, and Start writes that value back unchanged.
 				if (step.Blue)
 				{
-					Freq1Button.Text = DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.NA);
+					Freq1Button.Text = DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.CustomTreatments_NA);
 					Freq1Button.Enabled = false;
 				}
 				else
@@ -263,7 +263,7 @@ namespace Norbevel.Deluxe.UI
 		private void UpdateTimeValue(Button button, int minValue, int maxValue)
 		{
 			// Type in minutes, then seconds.
-			_kpd.Prompt = DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.TYPE_MINUTES);
+			_kpd.Prompt = DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.CustomTreatments_Minutes);
 			// The keypad starts from the whole minutes of the current value, so 150 s shows 2.
 			_kpd.Value = Math.Floor(Math.Floor(TimeSpan.FromSeconds((int)button.Tag).TotalMinutes)).ToString();
 
@@ -273,7 +273,7 @@ namespace Norbevel.Deluxe.UI
 				{
 					int value = int.Parse(_kpd.Value) * 60;
 
-					_kpd.Prompt = DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.TYPE_SECONDS);
+					_kpd.Prompt = DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.CustomTreatments_Seconds);
 					// The seconds prompt starts from the remainder of the current value, so 150 s
 					// shows 30.
 					_kpd.Value = TimeSpan.FromSeconds((int)button.Tag).Seconds.ToString();

@@ -44,10 +44,10 @@ namespace Norbevel.Deluxe.UI {
 			p.Y = Location.Y + ((this.Height - this._kpd.Height) / 2);
 			this._kpd.Location = p;
 			this._kpd.PasswordMode = false;
-			this.Text			= DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.sADDMANUALTREATMENTS_FORM_TITLE);
-			this.HardwareLabel.Text	= DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.sADDMANUALTREATMENTS_FORM_HARDWARE);
-			this.UnlockLabel.Text		= DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.sADDMANUALTREATMENTS_FORM_UNLOCK_CODE);
-			this.UnlockButton.Text	= DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.sADDMANUALTREATMENTS_FORM_UNLOCK_BUTTON);
+			this.Text			= DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.AddTreatments_Title);
+			this.HardwareLabel.Text	= DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.AddTreatments_CodeLabel);
+			this.UnlockLabel.Text		= DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.AddTreatments_UnlockLabel);
+			this.UnlockButton.Text	= DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.AddTreatments_UnlockButton);
 		}
 
 		private void OKButton_Click(object sender, System.EventArgs e)
@@ -89,7 +89,7 @@ namespace Norbevel.Deluxe.UI {
 				}
 
 				catch (Exception) {
-					CustomDialog.ShowDialog(this, "Error", DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.sINVALID_VALUE), "");
+					CustomDialog.ShowDialog(this, "Error", DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.AddTreatments_Invalid), "");
 					return;
 				}
 

@@ -342,34 +342,34 @@ namespace Norbevel.Deluxe.UI
 
 				NorbevelLabel.Text =
 					DeluxeStrings.GetLocalizedString(
-					DeluxeStrings.Strings.NORBEVELTreatments);
+					DeluxeStrings.Strings.Admin_LWLabel);
 				DermaKineticsLabel.Text =
 					DeluxeStrings.GetLocalizedString(
-					DeluxeStrings.Strings.DermaKineticsTreatments);
+					DeluxeStrings.Strings.Admin_DKLabel);
 				AddTreatmentsButton.Text =
 					DeluxeStrings.GetLocalizedString(
-					DeluxeStrings.Strings.AddManualTreatmentsButton);
+					DeluxeStrings.Strings.Admin_AddTreatButton);
 				NewPINButton.Text =
 					DeluxeStrings.GetLocalizedString(
-					DeluxeStrings.Strings.AdminPin);
+					DeluxeStrings.Strings.Admin_PINChangeAdminButton);
 				NewUserPINButton.Text =
 					DeluxeStrings.GetLocalizedString(
-					DeluxeStrings.Strings.UserPin);
+					DeluxeStrings.Strings.Admin_PINChangeUserButton);
 				PicStatusButton.Text =
 					DeluxeStrings.GetLocalizedString(
-					DeluxeStrings.Strings.Diagnostics);
+					DeluxeStrings.Strings.Admin_DiagnosticButton);
 				CounterButton.Text =
 					DeluxeStrings.GetLocalizedString(
-					DeluxeStrings.Strings.Counters);
+					DeluxeStrings.Strings.Admin_CountersButton);
 				CloseDiagButton.Text =
 					DeluxeStrings.GetLocalizedString(
-					DeluxeStrings.Strings.CloseDiags);
+					DeluxeStrings.Strings.Admin_HideDetailsButton);
 				CloseButton.Text =
 					DeluxeStrings.GetLocalizedString(
-					DeluxeStrings.Strings.Close);
+					DeluxeStrings.Strings.Admin_CloseButton);
 				LanguageLabel.Text =
 					DeluxeStrings.GetLocalizedString(
-					DeluxeStrings.Strings.Language);
+					DeluxeStrings.Strings.Admin_LanguageLabel);
 			}
 			catch (Exception except)
 			{
@@ -390,7 +390,7 @@ namespace Norbevel.Deluxe.UI
 		{
 			if (count.Equals(int.MaxValue))
 				return DeluxeStrings.GetLocalizedString(
-					DeluxeStrings.Strings.Unlimited);
+					DeluxeStrings.Strings.Admin_UnlimitedTreatments);
 			else
 				return count.ToString();
 		}
@@ -461,7 +461,7 @@ namespace Norbevel.Deluxe.UI
 										CustomDialog.ShowDialog(this,
 											"Error",
 											DeluxeStrings.GetLocalizedString(
-											DeluxeStrings.Strings.UnlockCodeErrorMessage),
+											DeluxeStrings.Strings.Admin_InvalidCode),
 											String.Empty);
 										continue;
 								}
@@ -472,7 +472,7 @@ namespace Norbevel.Deluxe.UI
 										"Treatments Added",
 										String.Format(
 										DeluxeStrings.GetLocalizedString(
-										DeluxeStrings.Strings.UnlockCodeSuccessToUnlimited),
+										DeluxeStrings.Strings.Admin_AddingUnlimited),
 										panelName),
 										String.Empty);
 
@@ -493,7 +493,7 @@ namespace Norbevel.Deluxe.UI
 										"Treatments Added",
 										String.Format(
 										DeluxeStrings.GetLocalizedString(
-										DeluxeStrings.Strings.UnlockCodeSuccessToTreatments),
+										DeluxeStrings.Strings.Admin_AddingTreatments),
 										treatments, panelName),
 										String.Empty);
 								}
@@ -513,7 +513,7 @@ namespace Norbevel.Deluxe.UI
 								CustomDialog.ShowDialog(this,
 									"Error",
 									DeluxeStrings.GetLocalizedString(
-									DeluxeStrings.Strings.UnlockCodeErrorMessage),
+									DeluxeStrings.Strings.Admin_InvalidCode),
 									String.Empty);
 								continue;
 							}
@@ -523,7 +523,7 @@ namespace Norbevel.Deluxe.UI
 							CustomDialog.ShowDialog(this,
 								"Error",
 								DeluxeStrings.GetLocalizedString(
-								DeluxeStrings.Strings.UnlockCodeErrorMessage),
+								DeluxeStrings.Strings.Admin_InvalidCode),
 								String.Empty);
 							continue;
 						}
@@ -573,7 +573,7 @@ namespace Norbevel.Deluxe.UI
         /// <param name="e">The e<see cref="EventArgs"/>.</param>
         private void NewPINButton_Click(object sender, EventArgs e)
 		{
-			GetNewPIN(DeluxeConfig.Settings.PIN);
+			GetNewPIN(DeluxeConfig.Settings.AdminPIN);
 		}
 
 		/// <summary>
@@ -609,7 +609,7 @@ namespace Norbevel.Deluxe.UI
 
 				keypad.Prompt =
 					DeluxeStrings.GetLocalizedString(
-					DeluxeStrings.Strings.EnterNewPIN);
+					DeluxeStrings.Strings.Admin_PINNew);
 				if (keypad.ShowDialog() == DialogResult.Cancel)
 					return;
 
@@ -617,7 +617,7 @@ namespace Norbevel.Deluxe.UI
 
 				keypad.Text =
 					DeluxeStrings.GetLocalizedString(
-					DeluxeStrings.Strings.RepeatNewPIN);
+					DeluxeStrings.Strings.Admin_PINNewAgain);
 				keypad.Value = String.Empty;
 
 				if (keypad.ShowDialog() == DialogResult.Cancel)
@@ -628,7 +628,7 @@ namespace Norbevel.Deluxe.UI
 					CustomDialog.ShowDialog(this,
 						"Error",
 						DeluxeStrings.GetLocalizedString(
-						DeluxeStrings.Strings.PinMismatchMessage),
+						DeluxeStrings.Strings.Admin_PINNewNoMatch),
 						String.Empty);
 					return;
 				}
@@ -640,7 +640,7 @@ namespace Norbevel.Deluxe.UI
 						CustomDialog.ShowDialog(this,
 							"Error",
 							DeluxeStrings.GetLocalizedString(
-							DeluxeStrings.Strings.PinMatchMessage),
+							DeluxeStrings.Strings.Admin_PINNewCollision),
 							String.Empty);
 						return;
 					}
@@ -663,7 +663,7 @@ namespace Norbevel.Deluxe.UI
 		{
 			foreach (var setting in new[]
 			{
-				DeluxeConfig.Settings.PIN,
+				DeluxeConfig.Settings.AdminPIN,
 				DeluxeConfig.Settings.UserPIN
 			})
 			{
@@ -689,30 +689,30 @@ namespace Norbevel.Deluxe.UI
 					{
 						info.AppendFormat(
 							DeluxeStrings.GetLocalizedString(
-							DeluxeStrings.Strings.DeluxeVersion),
+							DeluxeStrings.Strings.Admin_DiagFirstUse),
 							MainForm._birthMark.Value
 							);
 						info.AppendLine();
 					}
 					info.AppendFormat(
 						DeluxeStrings.GetLocalizedString(
-						DeluxeStrings.Strings.UIVersion),
+						DeluxeStrings.Strings.Admin_DiagVersion),
 						Assembly.GetExecutingAssembly().GetName().Version);
 					info.AppendLine();
 					info.AppendFormat(
 						DeluxeStrings.GetLocalizedString(
-						DeluxeStrings.Strings.PicVersion),
+						DeluxeStrings.Strings.Admin_DiagPicApp),
 						Pic.FirmwareIdentity.Signature);
 					info.AppendLine();
 					info.AppendFormat(
 						DeluxeStrings.GetLocalizedString(
-						DeluxeStrings.Strings.PicRevision),
+						DeluxeStrings.Strings.Admin_DiagPicVersion),
 						Pic.FirmwareIdentity.MajorVersion,
 						Pic.FirmwareIdentity.MinorVersion);
 					info.AppendLine();
 					info.AppendFormat(
 						DeluxeStrings.GetLocalizedString(
-						DeluxeStrings.Strings.PicSerialNumber),
+						DeluxeStrings.Strings.Admin_DiagPicSerial),
 						Pic.FirmwareIdentity.SerialNumber);
 					info.AppendLine();
 
@@ -724,17 +724,17 @@ namespace Norbevel.Deluxe.UI
 
 				info.AppendFormat(
 					DeluxeStrings.GetLocalizedString(
-					DeluxeStrings.Strings.ArmAmps0),
+					DeluxeStrings.Strings.Admin_DiagArm1),
 					Pic.LatestSensorData.getArmAmps(0));
 				info.AppendLine();
 				info.AppendFormat(
 					DeluxeStrings.GetLocalizedString(
-					DeluxeStrings.Strings.ArmAmps1),
+					DeluxeStrings.Strings.Admin_DiagArm2),
 					Pic.LatestSensorData.getArmAmps(1));
 				info.AppendLine();
 				info.AppendFormat(
 					DeluxeStrings.GetLocalizedString(
-					DeluxeStrings.Strings.ArmAmps2),
+					DeluxeStrings.Strings.Admin_DiagArm3),
 					Pic.LatestSensorData.getArmAmps(2));
 				PicStatusLabel.Text = info.ToString();
 
@@ -743,7 +743,7 @@ namespace Norbevel.Deluxe.UI
 					PicStatusLabel.Visible = true;
 					PicStatusButton.Text =
 						DeluxeStrings.GetLocalizedString(
-						DeluxeStrings.Strings.Refresh);
+						DeluxeStrings.Strings.Admin_Refresh);
 					CloseDiagButton.Visible = true;
 				}
 			} // if Pic is not null
@@ -758,22 +758,22 @@ namespace Norbevel.Deluxe.UI
 
 			info.AppendFormat(
 				DeluxeStrings.GetLocalizedString(
-				DeluxeStrings.Strings.TotalRunTime),
+				DeluxeStrings.Strings.Admin_CountRunTime),
 				FormatTimespan(TimeSpan.FromMinutes(_RunTime.Count)));
 			info.AppendLine();
 			info.AppendFormat(
 				DeluxeStrings.GetLocalizedString(
-				DeluxeStrings.Strings.TotalOperationTime),
+				DeluxeStrings.Strings.Admin_CountOperatingTime),
 				FormatTimespan(TimeSpan.FromMinutes(_OperationTime.Count)));
 			info.AppendLine();
 			info.AppendFormat(
 				DeluxeStrings.GetLocalizedString(
-				DeluxeStrings.Strings.NorbevelTreatmentsUsed),
+				DeluxeStrings.Strings.Admin_CountLWTreatments),
 				_NorbevelUsedCount.Count);
 			info.AppendLine();
 			info.AppendFormat(
 				DeluxeStrings.GetLocalizedString(
-				DeluxeStrings.Strings.DermaKineticsTreatmentsUsed),
+				DeluxeStrings.Strings.Admin_CountDKTreatments),
 				_DermaKineticsUsedCount.Count);
 			foreach (string name in _panelCounters.Keys)
 			{
@@ -782,7 +782,7 @@ namespace Norbevel.Deluxe.UI
 				info.AppendLine();
 				info.AppendFormat(
 					DeluxeStrings.GetLocalizedString(
-					DeluxeStrings.Strings.OperationTimeFormat),
+					DeluxeStrings.Strings.Admin_CountPanelTime),
 					name,
 					FormatTimespan(TimeSpan.FromMinutes(counter.Count)));
 			}
@@ -794,7 +794,7 @@ namespace Norbevel.Deluxe.UI
 				PicStatusLabel.Visible = true;
 				CounterButton.Text =
 					DeluxeStrings.GetLocalizedString(
-					DeluxeStrings.Strings.Refresh);
+					DeluxeStrings.Strings.Admin_Refresh);
 				CloseDiagButton.Visible = true;
 			}
 		}
@@ -831,11 +831,11 @@ namespace Norbevel.Deluxe.UI
 				keypad.PasswordMode = true;
 				keypad.Prompt =
 					DeluxeStrings.GetLocalizedString(
-					DeluxeStrings.Strings.EnterOldPIN);
+					DeluxeStrings.Strings.Admin_PINCurrent);
 				if (keypad.ShowDialog() == DialogResult.Cancel)
 					return false;
 
-				if (keypad.Value == DeluxeConfig.GetConfigValue(DeluxeConfig.Settings.PIN) ||
+				if (keypad.Value == DeluxeConfig.GetConfigValue(DeluxeConfig.Settings.AdminPIN) ||
 					keypad.Value == this.Backdoor ||
 					(!String.IsNullOrEmpty(alternatePIN) &&
 					keypad.Value == alternatePIN))
@@ -952,10 +952,10 @@ namespace Norbevel.Deluxe.UI
 			PicStatusLabel.Visible = false;
 			PicStatusButton.Text =
 				DeluxeStrings.GetLocalizedString(
-				DeluxeStrings.Strings.Diagnostics);
+				DeluxeStrings.Strings.Admin_DiagnosticButton);
 			CounterButton.Text =
 				DeluxeStrings.GetLocalizedString(
-				DeluxeStrings.Strings.Counters);
+				DeluxeStrings.Strings.Admin_CountersButton);
 			CloseDiagButton.Visible = false;
 		}
 
@@ -986,9 +986,9 @@ namespace Norbevel.Deluxe.UI
 			DeluxeConfig.SaveConfiguration();
 			System.Windows.Forms.MessageBox.Show(
 				DeluxeStrings.GetLocalizedString(
-				DeluxeStrings.Strings.RestartProgram),
+				DeluxeStrings.Strings.Admin_LanguageWarning),
 				DeluxeStrings.GetLocalizedString(
-				DeluxeStrings.Strings.NewLanguage));
+				DeluxeStrings.Strings.Admin_LanguageWarningTitle));
 		}
 
         private void AdvancedButton_Click(object sender, EventArgs e)

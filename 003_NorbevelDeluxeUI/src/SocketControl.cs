@@ -38,7 +38,7 @@ namespace Norbevel.Deluxe.UI
             set
             {
                 _SocketNumber = value;
-                this.SocketNumberLabel.Text = String.Format(DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.SocketControl_SocketNumber), value);
+                this.SocketNumberLabel.Text = String.Format(DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.Socket_Number), value);
             }
         }
 
@@ -89,7 +89,7 @@ namespace Norbevel.Deluxe.UI
                 this.socketButton.IsRunning = _IsRunning;
 
                 if (value)
-                    this.RunStateLabel.Text = String.Format(DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.SocketControl_RunningText), FormatTimespan(_RemainingTime));
+                    this.RunStateLabel.Text = String.Format(DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.Socket_Running), FormatTimespan(_RemainingTime));
                 else
                     this.RunStateLabel.Text = string.Empty;
 
@@ -107,9 +107,9 @@ namespace Norbevel.Deluxe.UI
                 // Paused takes priority over running when choosing the label, and the time shown
                 // is always the total RemainingTime, not the step or cycle time.
                 if (value)
-                    this.RunStateLabel.Text = String.Format(DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.SocketControl_PausedText), FormatTimespan(_RemainingTime));
+                    this.RunStateLabel.Text = String.Format(DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.Socket_Paused), FormatTimespan(_RemainingTime));
                 else if (IsRunning)
-                    this.RunStateLabel.Text = String.Format(DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.SocketControl_RunningText), FormatTimespan(_RemainingTime));
+                    this.RunStateLabel.Text = String.Format(DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.Socket_Running), FormatTimespan(_RemainingTime));
                 else
                     this.RunStateLabel.Text = string.Empty;
             }
@@ -123,9 +123,9 @@ namespace Norbevel.Deluxe.UI
                 _RemainingTime = value;
 
                 if (IsPaused)
-                    this.RunStateLabel.Text = String.Format(DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.SocketControl_PausedText), FormatTimespan(_RemainingTime));
+                    this.RunStateLabel.Text = String.Format(DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.Socket_Paused), FormatTimespan(_RemainingTime));
                 else if (IsRunning)
-                    this.RunStateLabel.Text = String.Format(DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.SocketControl_RunningText), FormatTimespan(_RemainingTime));
+                    this.RunStateLabel.Text = String.Format(DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.Socket_Running), FormatTimespan(_RemainingTime));
                 else
                     this.RunStateLabel.Text = string.Empty;
             }
@@ -173,7 +173,7 @@ namespace Norbevel.Deluxe.UI
                 {
                     // Clearing the treatment also clears the running state, which empties the
                     // run-state label.
-                    TreatmentLabel.Text = DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.SocketControl_NoTreatmentText);
+                    TreatmentLabel.Text = DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.Socket_NoTreatments);
                     this.IsRunning = false;
                 }
             }

@@ -183,7 +183,7 @@ namespace Norbevel.Deluxe.UI
         public void Reset() {
             if ( this.Treatment == null )
             {
-                NameDisplay.Text = DeluxeStrings.GetLocalizedString( DeluxeStrings.Strings.NO_PROGRAM_SELECTED );
+                NameDisplay.Text = DeluxeStrings.GetLocalizedString( DeluxeStrings.Strings.Main_NoSelection );
                 TreatmentTimeDisplay.Text = "";
                 TotalProgress.Visible = false;
                 TotalProgress.Value = 0;
@@ -229,7 +229,7 @@ namespace Norbevel.Deluxe.UI
                 // BuildStepDisplay reads Treatment.Value without a check. It needs a treatment
                 // set, or Nullable throws InvalidOperationException. Reset calls it only in that
                 // case.
-                stepLabel.Text = string.Format (DeluxeStrings.GetLocalizedString ( DeluxeStrings.Strings.CYCLE_LABEL ), Treatment.Value.Cycles );
+                stepLabel.Text = string.Format (DeluxeStrings.GetLocalizedString ( DeluxeStrings.Strings.Treatment_Cycles ), Treatment.Value.Cycles );
                 stepLabel.Dock = DockStyle.Left;
                 TimesPanel.Controls.Add(stepLabel);
                 // With DockStyle.Left, controls further back in z-order dock first. Bringing each
@@ -315,7 +315,7 @@ namespace Norbevel.Deluxe.UI
                     // build so it is not subtracted.
                     if (isPausedTreatment == 0) totalPausedLength = 0;
                     TimeSpan duration = TimeSpan.FromSeconds(Treatment.Value.calculateProgramTime() - totalPausedLength);
-                    treatmentTime = string.Format (DeluxeStrings.GetLocalizedString ( DeluxeStrings.Strings.REMAINING_TIME_NO_STEPS ), FormatTimespan (duration));
+                    treatmentTime = string.Format (DeluxeStrings.GetLocalizedString ( DeluxeStrings.Strings.Treatment_RunTime ), FormatTimespan (duration));
                     cycleTime = "";
                     TotalProgress.Visible = false;
                     TotalProgress.Value = 0;
@@ -326,8 +326,8 @@ namespace Norbevel.Deluxe.UI
 					// Same reset as in the stopped branch, so the progress value never subtracts
 					// pause time from an earlier build.
 					if (isPausedTreatment == 0) totalPausedLength = 0;
-                    treatmentTime = string.Format (DeluxeStrings.GetLocalizedString ( DeluxeStrings.Strings.REMAINING_TIME_WITH_TREATMENT ), FormatTimespan(RemainingTime)) + (!IsPaused ? "" : string.Format(" ({0})",DeluxeStrings.GetLocalizedString (DeluxeStrings.Strings.PAUSED) ));
-                    cycleTime = string.Format ( DeluxeStrings.GetLocalizedString ( DeluxeStrings.Strings.CYCLE_STEP_LABEL),CurrentCycle, Treatment.Value.Cycles );
+                    treatmentTime = string.Format (DeluxeStrings.GetLocalizedString ( DeluxeStrings.Strings.Treatment_TimeRemaining ), FormatTimespan(RemainingTime)) + (!IsPaused ? "" : string.Format(" ({0})",DeluxeStrings.GetLocalizedString (DeluxeStrings.Strings.Treatment_Paused) ));
+                    cycleTime = string.Format ( DeluxeStrings.GetLocalizedString ( DeluxeStrings.Strings.Treatment_CyclesXofY),CurrentCycle, Treatment.Value.Cycles );
                     if ( TotalProgress.Visible == false )
                         TotalProgress.Visible = true;
                     // ProgressBar.Value throws ArgumentOutOfRangeException outside
