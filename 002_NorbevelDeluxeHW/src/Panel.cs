@@ -93,6 +93,11 @@ namespace Norbevel.Deluxe.HW
 			return CurrentCycle;
 		}
 
+		public int getCurrentStep()
+		{
+			return CurrentStep;
+		}
+
 		public bool IsTreatmentRunning()
 		{
 			bool retval;
