@@ -556,12 +556,18 @@ namespace Norbevel.Deluxe.UI
         private void InitializeComponent()
         {
             this.SuspendLayout();
+            // 
+            // treatmentInfo
+            // 
             this.treatmentInfo = new TreatmentInfo();
             this.treatmentInfo.Location = new Point(8, 8);
             this.treatmentInfo.BackgroundColor = Color.FromArgb(119, 145, 170);
             this.treatmentInfo.ForegroundColor = Color.Black;
             this.Controls.Add(this.treatmentInfo);
 
+            // 
+            // _sockets
+            // 
             for (int i = 0; i < PicConstants.NUM_SOCKETS; i++)
             {
                 _sockets[i] = new SocketControl();
@@ -571,6 +577,9 @@ namespace Norbevel.Deluxe.UI
                 this.Controls.Add(_sockets[i]);
             }
 
+            // 
+            // buttons
+            // 
             this.StartButton = CreateButton(DeluxeStrings.Strings.Main_StartButton, 570, 8, 220, new EventHandler(this.StartButton_Click));
             this.PauseButton = CreateButton(DeluxeStrings.Strings.Main_PauseButtonRunning, 570, 71, 220, new EventHandler(this.PauseButton_Click));
             this.StopButton = CreateButton(DeluxeStrings.Strings.Main_StopButton, 570, 134, 220, new EventHandler(this.StopButton_Click));
@@ -580,10 +589,16 @@ namespace Norbevel.Deluxe.UI
             this.ConfigButton = CreateButton(DeluxeStrings.Strings.Main_ConfigButton, 685, 417, 105, new EventHandler(this.ConfigButton_Click));
             this.Controls.AddRange(new Control[] { StartButton, PauseButton, StopButton, PreviousButton, NextButton, ModeButton, ConfigButton });
 
+            // 
+            // TreatmentCountLabel
+            // 
             this.TreatmentCountLabel = new Label();
             this.TreatmentCountLabel.Font = new Font("Arial", 12F, FontStyle.Bold);
             this.TreatmentCountLabel.Location = new Point(390, 270);
             this.TreatmentCountLabel.Size = new Size(400, 30);
+            // 
+            // ClockLabel
+            // 
             this.ClockLabel = new Label();
             this.ClockLabel.Font = new Font("Arial", 12F, FontStyle.Bold);
             this.ClockLabel.Location = new Point(390, 310);
@@ -591,11 +606,17 @@ namespace Norbevel.Deluxe.UI
             this.Controls.Add(this.TreatmentCountLabel);
             this.Controls.Add(this.ClockLabel);
 
+            // 
+            // _tickTock
+            // 
             this._tickTock = new Timer();
             this._tickTock.Interval = 1000;
             this._tickTock.Tick += new EventHandler(this._tickTock_Tick);
             this._tickTock.Enabled = true;
 
+            // 
+            // MainForm
+            // 
             this.BackColor = Color.FromArgb(119, 145, 170);
             this.ClientSize = new Size(800, 480);
             this.FormBorderStyle = FormBorderStyle.None;

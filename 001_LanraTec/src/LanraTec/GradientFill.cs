@@ -20,6 +20,8 @@ namespace LanraTec
 
 		///<summary>
 		/// Fill the background using a gradient
+		/// One GRADIENT_RECT spans the top-left and bottom-right vertices. fillDir is passed
+		/// straight through as the Win32 mode, so its values must stay 0 and 1.
 		///</summary>
 		///<param name="gr"></param>
 		///<param name="startColor"></param>
@@ -49,6 +51,8 @@ namespace LanraTec
 			Debug.Assert(bRet, string.Format("GradientFill failed: {0}",
 				System.Runtime.InteropServices.Marshal.GetLastWin32Error()));
 
+			// The HDC must be released before gr is drawn on again. The assert fires only in debug
+			// builds.
 			gr.ReleaseHdc(hdc);
 
 			return bRet;

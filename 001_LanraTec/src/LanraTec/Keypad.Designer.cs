@@ -2,8 +2,14 @@ namespace LanraTec
 {
     partial class Keypad
     {
+        /// <summary>
+        ///    Required designer variable.
+        /// </summary>
         private System.ComponentModel.IContainer components = null;
 
+        /// <summary>
+        ///    Clean up any resources being used.
+        /// </summary>
         protected override void Dispose(bool disposing)
         {
             if (disposing && (components != null))
@@ -15,6 +21,9 @@ namespace LanraTec
 
         #region Windows Form Designer generated code
 
+        /// <summary>
+        ///    Required method for Designer support - do not modify the contents of this method with the code editor.
+        /// </summary>
         private void InitializeComponent()
         {
             this.KeypadText = new System.Windows.Forms.TextBox();

@@ -5,11 +5,16 @@
  * same instance again.
  */
 using System;
+using System.Drawing;
 using System.Windows.Forms;
 using Norbevel.Deluxe.UI;
 
 namespace LanraTec
 {
+    /// <summary>
+    /// Fixed-size borderless keypad dialog. Each digit button inserts its Tag string at the caret
+    /// through NumberButton_MouseDown, so digits are entered on press.
+    /// </summary>
     public partial class Keypad : Form
     {
         public Keypad()
@@ -45,6 +50,8 @@ namespace LanraTec
         public bool PasswordMode
         {
             get { return KeypadText.PasswordChar != 0; }
+            // A PasswordChar of zero means unmasked. The designer starts the field masked with
+            // '*', so PasswordMode is true until a caller clears it.
             // A PasswordChar of '\0' shows plain text. The designer starts the box in '*' mode.
             set { if (value) KeypadText.PasswordChar = '*'; else KeypadText.PasswordChar = '\x0000'; }
         }
@@ -53,6 +60,8 @@ namespace LanraTec
         private void OKButton_Click(object sender, EventArgs e)
         {
             this.DialogResult = DialogResult.OK;
+            // Hides rather than closes, so the caller can still read Value after the dialog
+            // returns.
             this.Hide();
         }
 
@@ -80,6 +89,8 @@ namespace LanraTec
             // Handled on MouseDown, so a digit appears as soon as the button is touched. The
             // sender must be a Button whose Tag is set, and SelectedText replaces the selection or
             // inserts at the caret.
+            // Replaces any current selection with the button's Tag. Every button wired to this
+            // handler needs a Tag, or ToString is called on null.
             KeypadText.SelectedText = ((Button)sender).Tag.ToString();
         }
     }

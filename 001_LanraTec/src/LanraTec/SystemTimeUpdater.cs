@@ -9,6 +9,10 @@ using System.Runtime.InteropServices;
 
 namespace LanraTec
 {
+    /// <summary>
+    /// Sets the device clock. Only the Windows CE entry point is called here; the kernel32 imports
+    /// are declared but not used.
+    /// </summary>
     public static class SystemTimeUpdater
     {
         /// <summary>
@@ -30,6 +34,8 @@ namespace LanraTec
         /// <summary>
         /// Eight 16-bit fields in the same order as the Win32 SYSTEMTIME structure, which the
         /// native calls fill or read by reference.
+        /// The field order follows the Win32 SYSTEMTIME layout, with DayOfWeek before Day.
+        /// Reordering the fields breaks the interop call.
         /// </summary>
         public struct SystemTime
         {
@@ -62,9 +68,12 @@ namespace LanraTec
                 // 0.
                 utcSysTime.Hour = (ushort)((newTime.Hour + 1) % 24);
                 utcSysTime.Minute = (ushort)newTime.Minute;
+                // Seconds are always set to 59 and milliseconds to 0, whatever newTime holds.
                 utcSysTime.Second = 59;
                 utcSysTime.Millisecond = 0;
 
+                // SetSystemTime treats the fields as UTC, and newTime.Kind is not checked. A
+                // failure is only logged with its hex error code, and the caller is not told.
                 bool success = WinCESetSystemTime(ref utcSysTime);
                 if (!success)
                 {
@@ -75,6 +84,8 @@ namespace LanraTec
             }
             catch (Exception oex)
             {
+                // Any exception is written to debug output and swallowed, for example when the CE
+                // library is not present on this host.
                 Debug.WriteLine(oex);
             }
 

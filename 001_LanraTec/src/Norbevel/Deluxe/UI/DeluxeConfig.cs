@@ -21,6 +21,8 @@ namespace Norbevel.Deluxe.UI
 		/// Member names are the keys stored in the file, so renaming a member leaves its saved
 		/// value unread and the built-in default comes back; adding a member needs only an
 		/// EnumDescription default.
+		/// Each member's EnumDescription is its default value. The member name is the key in the
+		/// file, so renaming a member orphans its stored value.
 		/// </summary>
 		public enum Settings
 		{
@@ -47,15 +49,22 @@ namespace Norbevel.Deluxe.UI
 		/// </summary>
 		private static XmlSerializer setSer = null;
 
+		#region Constructor
+
 		public DeluxeConfig()
 		{
 		}
+		#endregion
+
+		#region Config Public Methods
 
 		/// <summary>
 		/// A missing key is first filled with the member's EnumDescription text, so the default
 		/// also lands in the dictionary and is written by the next SaveConfiguration. For example,
 		/// Settings.Volume with no saved entry is looked up under the key "Volume" and returns
 		/// "NORMAL".
+		/// The file is loaded on first use. A missing key gets its default in memory only, and is
+		/// not written until SaveConfiguration is called.
 		/// </summary>
 		public static string GetConfigValue(Settings setting)
 		{
@@ -72,6 +81,7 @@ namespace Norbevel.Deluxe.UI
 		/// <summary>
 		/// Changes only the in-memory dictionary; nothing reaches the file until SaveConfiguration
 		/// runs.
+		/// Changes stay in memory until SaveConfiguration is called.
 		/// </summary>
 		public static void SetConfigValue(Settings setting, string value)
 		{
@@ -102,6 +112,13 @@ namespace Norbevel.Deluxe.UI
 			}
 		}
 
+		#endregion
+
+		#region Config Private Methods
+		/// <summary>
+		/// This always leaves _config non-null. A missing file gives an empty dictionary, so every
+		/// setting falls back to its default.
+		/// </summary>
 		private static bool LoadConfiguration()
 		{
 			string file = getConfigFile();
@@ -160,6 +177,8 @@ namespace Norbevel.Deluxe.UI
 		/// <summary>
 		/// Creates the config directory when it is missing, so the returned path can be opened for
 		/// writing directly.
+		/// The directory is created on demand so that writing the file never fails because the
+		/// folder is missing.
 		/// </summary>
 		private static string getConfigFile()
 		{
@@ -171,6 +190,8 @@ namespace Norbevel.Deluxe.UI
 
 		private static bool serialize(SerializableDictionary<string, string> that, string file)
 		{
+			// One serializer is reused across calls, and it also serves as the lock object for
+			// reads and writes of the file.
 			if(setSer == null)
 				setSer = new XmlSerializer(typeof(SerializableDictionary<string, string>));
 
@@ -180,6 +201,7 @@ namespace Norbevel.Deluxe.UI
 				{
 					// StreamWriter opened on a path replaces any existing file, so each save
 					// rewrites the whole dictionary.
+					// StreamWriter replaces any existing file content.
 					using (TextWriter tw = new StreamWriter(file))
 					{
 						setSer.Serialize(tw, that);
@@ -215,12 +237,16 @@ namespace Norbevel.Deluxe.UI
 				catch (Exception ex)
 				{
 					MessageBox.Show(ex.Message);
+					// An unreadable file yields an empty dictionary. All settings then revert to
+					// their defaults, and the next save overwrites the file.
 					return new SerializableDictionary<string, string>();
 				}
 			}
 		}
         /// <summary>
         /// Shows the exception type, followed by its stack trace with framework frames removed.
+        /// This shows the exception type followed by the stack. The first non-empty line is always
+        /// kept, and later lines are kept only if they do not contain "at System.".
         /// </summary>
         public static void DisplayException(Exception ex)
         {
@@ -243,5 +269,6 @@ namespace Norbevel.Deluxe.UI
             MessageBox.Show(sb.ToString(), ex.GetType().ToString(),
                 MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
         }
+        #endregion
 	}
 }

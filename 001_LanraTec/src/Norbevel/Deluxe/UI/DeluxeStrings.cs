@@ -17,6 +17,11 @@ using System.Xml.Serialization;
 
 namespace Norbevel.Deluxe.UI
 {
+	/// <summary>
+	/// Static store of the screen texts, keyed by enum member name. Each text starts as its enum
+	/// description and can be overridden at run time; the store is rebuilt empty whenever the
+	/// language changes.
+	/// </summary>
 	public class DeluxeStrings
 	{
 		#region getters/setters
@@ -24,8 +29,14 @@ namespace Norbevel.Deluxe.UI
 		/// <summary>
 		/// Initialised from a constant, so it already holds the default language before any member
 		/// runs.
+		/// Static fields are initialized in text order, so the const above must already be
+		/// available here; consts always are.
 		/// </summary>
 		private static string _Language = GetDefaultLanguage();
+		/// <summary>
+		/// Changing the language replaces the store with an empty one, dropping all overrides;
+		/// assigning the same value keeps the store.
+		/// </summary>
 		public static string Language
 		{
 			get { return _Language; }
@@ -50,9 +61,17 @@ namespace Norbevel.Deluxe.UI
 		/// composite format strings, so a translation must keep the same placeholder indexes: an
 		/// index beyond the supplied arguments makes string.Format throw.
 		/// </summary>
+		/// <summary>
+		/// Members are looked up by name, so renaming one changes its key in any saved language
+		/// file. Placeholders such as {0} and {1:00} are format arguments, so a translation must
+		/// keep the same placeholder numbers.
+		/// </summary>
 		public enum Strings
 		{
 			#region Default N/A State
+			//
+			// Framework -- keep at top of file
+			//
 			[EnumDescription("Do you want to reboot?")]
 			Shell_RebootMessage,
 
@@ -65,6 +84,9 @@ namespace Norbevel.Deluxe.UI
 			[EnumDescription("Please Restart")]
 			Shell_Restart,
 
+			//
+			//login PINs, passcode functions
+			//
 			[EnumDescription("Enter Admin PIN")]
 			Enter_Admin_PIN,
 
@@ -72,6 +94,9 @@ namespace Norbevel.Deluxe.UI
 			Enter_PIN,
 
 			#region Update
+			//
+			//update functions
+			//
 			[EnumDescription("Checking for update")]
 			Update_Checking,
 
@@ -79,7 +104,9 @@ namespace Norbevel.Deluxe.UI
 			/// The escape sequences put a blank line between the two sentences when the message box
 			/// shows them.
 			/// </summary>
-			[EnumDescription("There is an update available on the flash drive.\r\n\nDo you want to install it?")]
+			[EnumDescription("There is an update available on the flash drive.\r\n"+
+			                 "\n"+
+			                 "Do you want to install it?")]
 			Update_InstallQuestion,
 
 			[EnumDescription("Update Available")]
@@ -91,7 +118,9 @@ namespace Norbevel.Deluxe.UI
 			[EnumDescription("Checking update version")]
 			Update_CheckingVersion,
 
-			[EnumDescription("Update files are the same as or older than the installed version. Do you want to install the them anyway?")]
+			[EnumDescription("Update files are the same as or older than " +
+			                 "the installed version. " +
+			                 "Do you want to install the them anyway?")]
 			Update_NotNewVersion,
 
 			[EnumDescription("Previous Version")]
@@ -111,7 +140,12 @@ namespace Norbevel.Deluxe.UI
 			#endregion // Update
 
 			#region Rollback (Alt)
-			[EnumDescription("There was an unexpected problem running the program.  The previous version is available.\r\n\nDo you want to roll back to the previous version?")]
+			//
+			//rollback functions
+			//
+			[EnumDescription("There was an unexpected problem running the program.  The previous version is available.\r\n" +
+			                 "\n" +
+			                 "Do you want to roll back to the previous version?")]
 			Rollback_Question,
 
 			[EnumDescription("Rollback Available")]
@@ -125,6 +159,9 @@ namespace Norbevel.Deluxe.UI
 			#endregion
 
 			#region Config Helper
+			//
+			// Config File error messages
+			//
 			[EnumDescription("Error while saving configuration.")]
 			Config_ErrorSaving,
 
@@ -134,6 +171,9 @@ namespace Norbevel.Deluxe.UI
 
 			#region Support Classes
 			#region TreatmenControl
+			//
+			//treatment-panel functions
+			//
 			[EnumDescription("No socket connected or no treatments")]
 			Treatment_NoSocket,
 
@@ -158,6 +198,9 @@ namespace Norbevel.Deluxe.UI
 			#endregion
 
 			#region SocketControl
+			//
+			//socket functions
+			//
 			[EnumDescription("Socket #{0}")]
 			Socket_Number,
 
@@ -172,6 +215,9 @@ namespace Norbevel.Deluxe.UI
 			#endregion
 
 			#region StepControl
+			//
+			//treatment-step functions
+			//
 			[EnumDescription("RED")]
 			Step_Red,
 
@@ -192,6 +238,9 @@ namespace Norbevel.Deluxe.UI
 			#endregion // N/A State
 
 			#region Add Treatments Panel
+			//
+			//AddTreatmentDialog functions
+			//
 			[EnumDescription("Add Treatments")]
 			AddTreatments_Title,
 
@@ -215,6 +264,9 @@ namespace Norbevel.Deluxe.UI
 			#endregion
 
 			#region Custom Treatments Panel
+			//
+			// Custom treatment panel strings
+			//
 			[EnumDescription("Customize '{0}' Treatment")]
 			CustomTreatments_Title,
 
@@ -256,6 +308,9 @@ namespace Norbevel.Deluxe.UI
 			#endregion
 
 			#region Admin Panel
+			//
+			//admin functions
+			//
 			/// <summary>
 			/// A doubled ampersand displays as a single &amp; on Windows Forms labels and buttons
 			/// that treat &amp; as a mnemonic prefix.
@@ -278,6 +333,7 @@ namespace Norbevel.Deluxe.UI
 			[EnumDescription("Add Treatments")]
 			Admin_AddTreatButton,
 
+			// new 2.0 buttons
 			[EnumDescription("Volume:")]
 			Admin_VolumeLabel,
 
@@ -337,6 +393,10 @@ namespace Norbevel.Deluxe.UI
 
 			[EnumDescription("Refresh")]
 			Admin_Refresh,
+
+			//
+			// Admin labels
+			//
 
 			/// <summary>
 			/// Tabs line up the values of the diagnostic lines, so a translation whose label length
@@ -400,6 +460,7 @@ namespace Norbevel.Deluxe.UI
 			[EnumDescription("{0} Time:\t\t{1}")]
 			Admin_CountPanelTime,
 
+			//language selection
 			[EnumDescription("Language")]
 			Admin_LanguageLabel,
 
@@ -411,6 +472,9 @@ namespace Norbevel.Deluxe.UI
 			#endregion
 
 			#region Main Panel
+			//
+			//MainWindow functions
+			//
 			[EnumDescription("Treatments")]
 			Main_TreatmentLabel,
 
@@ -463,6 +527,8 @@ namespace Norbevel.Deluxe.UI
 			/// A DateTime custom format pattern rather than display text: MM is the month, dd the
 			/// day, yyyy the year, hh the 12-hour clock and tt the AM/PM designator. A translation
 			/// may reorder it but must keep valid format specifiers.
+			/// This is a DateTime format pattern, not display text, so a translation must still be
+			/// a valid pattern.
 			/// </summary>
 			[EnumDescription("MM/dd/yyyy hh:mm:ss tt")]  
 			Main_TimeFormat,
@@ -511,6 +577,9 @@ namespace Norbevel.Deluxe.UI
 			#endregion // Main Panel
 
 			#region Numberic KeyPad
+			//
+			//popup keypad
+			//
 			[EnumDescription("OK")]
 			Keypad_OK,
 
@@ -531,9 +600,12 @@ namespace Norbevel.Deluxe.UI
 		/// Adds the default for a missing key before returning it, so every string requested ends
 		/// up in the dictionary and in the next saved file. For example, Strings.Main_StartButton
 		/// with no entry is stored and returned as "Start".
+		/// Looks up a text, adding the English description on first use so that later reads, and
+		/// any save, include it.
 		/// </summary>
 		public static string GetLocalizedString(Strings str)
 		{
+			// The store is created lazily, so a first call before the language is set still works.
 			if (_strings == null)
 				LoadStrings();
 
@@ -547,7 +619,11 @@ namespace Norbevel.Deluxe.UI
 		/// <summary>
 		/// Affects only the in-memory table for the current language; SaveStrings writes it, and a
 		/// later change of Language discards it.
+		/// DotNet encodes enum values, not sure why.  This overridden set
+		/// allows us to replace the encoded string
 		/// </summary>
+		/// <param name="str">Key to replace</param>
+		/// <param name="value">New string</param>
 		public static void SetString(Strings str, string value)
 		{
 			if (_strings == null)
@@ -563,11 +639,14 @@ namespace Norbevel.Deluxe.UI
 		/// Writes to the file for the current Language, so the language must be set before saving.
 		/// serialize reports its own write errors, which leaves this catch for failures around it,
 		/// such as creating the directory.
+		/// Writes the current store to "&lt;Language&gt;.words.xml" in the program folder. It
+		/// returns false on failure, and it never throws.
 		/// </summary>
 		public static bool SaveStrings()
 		{
 			try
 			{
+				// Only keys that were read or set since the last store reset are written.
 				return serialize(_strings, getStringsFile(Language));
 			}
 			catch (Exception ex)
@@ -581,12 +660,15 @@ namespace Norbevel.Deluxe.UI
 		/// <summary>
 		/// Assigns the backing field directly, so LoadStrings does not run and the strings already
 		/// in the dictionary are kept.
+		/// Setting _Language directly skips the property setter, so the store is not reset and
+		/// texts read or set earlier are kept.
 		/// </summary>
 		public static void SaveStringSampleFile(string language)
 		{
 			_Language = language;
 
 			//Save all strings in enum to default language file
+			// populate all the strings from english
 			Strings str = Strings.Step_Red;
 			int count = 0;
 			// Step_Red only supplies the enum type. ToArray returns every Strings member, and each
@@ -607,6 +689,7 @@ namespace Norbevel.Deluxe.UI
 		/// <summary>
 		/// Gives the current language an empty table, so every later lookup returns the built-in
 		/// default until SetString changes it; it returns true in every case.
+		/// Always creates an empty store and returns true. No language file is read here.
 		/// </summary>
 		private static bool LoadStrings()
 		{
@@ -627,9 +710,15 @@ namespace Norbevel.Deluxe.UI
 			return "*.words.xml";
 		}
 
+		/// <summary>
+		/// The language name is used as-is in the file name, e.g. "English" gives
+		/// "English.words.xml".
+		/// </summary>
 		private static string getStringsFile(string language)
 		{
 			var dir = GetStringsDirectory();
+			// The directory is created on demand so the StreamWriter does not fail on a missing
+			// folder.
 			if (!Directory.Exists(dir))
 				Directory.CreateDirectory(dir);
 			// The language text becomes part of the file name, so it must contain only characters
@@ -652,9 +741,13 @@ namespace Norbevel.Deluxe.UI
 		/// <summary>
 		/// Works like DeluxeConfig's serialize but uses this class's own serializer and lock
 		/// object, so saving strings and saving configuration do not wait on each other.
+		/// The serializer is shared between saving and loading and is also used as the lock, so one
+		/// file operation runs at a time. Errors are shown in a message box and reported as false.
 		/// </summary>
 		private static bool serialize(SerializableDictionary<string, string> that, string file)
 		{
+			// The null check and creation happen before the lock, so two threads could each build
+			// a serializer on first use.
 			if (setSer == null)
 				setSer = new XmlSerializer(typeof(SerializableDictionary<string, string>));
 
@@ -662,6 +755,7 @@ namespace Norbevel.Deluxe.UI
 			{
 				try
 				{
+					// StreamWriter overwrites an existing file.
 					using (TextWriter tw = new StreamWriter(file))
 					{
 						setSer.Serialize(tw, that);
@@ -679,6 +773,8 @@ namespace Norbevel.Deluxe.UI
 		/// <summary>
 		/// On any read or parse error it shows the message and returns an empty dictionary, so
 		/// callers get defaults rather than an exception.
+		/// On any error the user is shown the message and gets an empty dictionary, never null, so
+		/// callers fall back to the English defaults.
 		/// </summary>
 		private static SerializableDictionary<string, string> deserialize(string file)
 		{
@@ -706,6 +802,8 @@ namespace Norbevel.Deluxe.UI
 		/// <summary>
 		/// Produces the same output as DeluxeConfig.DisplayException: the exception type, then the
 		/// first non-blank stack line and every later line that is not a System frame.
+		/// Shows the exception type and a trimmed stack trace in a warning box. Framework frames
+		/// are dropped except the first line.
 		/// </summary>
 		public static void DisplayException(Exception ex)
 		{
@@ -713,6 +811,9 @@ namespace Norbevel.Deluxe.UI
 			StringBuilder sb = new StringBuilder();
 			sb.AppendLine(ex.GetType().ToString());
 			bool first = true;
+			// Splitting on both CR and LF leaves empty entries between lines, which the blank
+			// check skips. StackTrace is null on an exception that was never thrown, and Split
+			// would then fail.
 			foreach (var line in ex.StackTrace.Split(Environment.NewLine.ToCharArray()))
 			{
 				if (line.Trim().Length > 0 && (first || !line.Contains("at System.")))

@@ -8,6 +8,7 @@ namespace Norbevel.Deluxe.UI
 {
 	/// <summary>
 	/// Attribute to allow user friendly description for enums
+	/// Only one description is allowed per member, so GetDescription reads the first and only one.
 	/// </summary>
 	[AttributeUsage(AttributeTargets.Enum | AttributeTargets.Field, AllowMultiple = false)]
 	public sealed class EnumDescriptionAttribute : Attribute

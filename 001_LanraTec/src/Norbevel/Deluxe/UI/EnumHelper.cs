@@ -4,6 +4,7 @@
  */
 using System;
 using System.Reflection;
+using System.ComponentModel;
 
 namespace Norbevel.Deluxe.UI
 {
@@ -14,6 +15,9 @@ namespace Norbevel.Deluxe.UI
 	{
 		/// <summary>
 		/// If the enum object is a user friendly string value, it'll return that value
+		/// Returns the EnumDescription text of a member, or the member name when it has none. For a
+		/// value with no named member, such as a combined or out-of-range value, GetField returns
+		/// null and the next line throws.
 		/// </summary>
 		/// <param name="value">the enum object</param>
 		/// <returns>The user friendly string or original Enum value as string</returns>
@@ -36,12 +40,18 @@ namespace Norbevel.Deluxe.UI
 			return description;
 		}
 
+		/// <summary>
+		/// Returns every named member in declaration order. The argument only supplies the enum
+		/// type.
+		/// </summary>
 		public static Enum[] ToArray(this Enum enumeration)
 		{
 			Type type = enumeration.GetType();
 
 			// For an enum, the public static fields are exactly its named members; the value
 			// passed in only identifies the type.
+			// Public static fields of an enum are exactly its named members; the instance field
+			// holding the value is excluded.
 			FieldInfo[] fields = type.GetFields(BindingFlags.Public | BindingFlags.Static);
 			Enum[] array = new Enum[fields.Length];
 
