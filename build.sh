@@ -10,3 +10,5 @@ mcs -sdk:4.5 -nowarn:436,618,612,168,219,414,169,649 -target:winexe -main:Norbev
 if [ -d tests ]; then
 	mcs -sdk:4.5 -nowarn:436 -target:exe -out:bin/Tests.exe $REFS -r:bin/NorbevelDeluxeUI.exe $(find tests -name '*.cs')
 fi
+# The serial-line stand-in that lets Mono open the controller board stand-in's pseudo-terminal.
+cc -shared -fPIC -o bin/ptylines.so stubs/ptylines.c -ldl

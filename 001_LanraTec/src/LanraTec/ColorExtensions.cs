@@ -113,6 +113,9 @@ namespace LanraTec
                 float third = 1.0f / 3.0f;
                 // Red is shifted by +1/3 and blue by -1/3, so hue 0 yields pure red. Red lands on
                 // the m2 plateau while green and blue get m1.
+                // Tracing pure red: hue 0, saturation 1 and lightness 0.5 give v2 = 1 and v1 = 0.
+                // Red uses hue 1/3 and takes m2; green uses 0 and takes m1; blue wraps -1/3 to 2/3
+                // and takes m1. The result is 255, 0, 0.
                 r = ConvertHue(hue + third, v1, v2);
                 g = ConvertHue(hue, v1, v2);
                 b = ConvertHue(hue - third, v1, v2);
@@ -185,6 +188,7 @@ namespace LanraTec
             }
         }
 
+        //Color
         /// <summary>
         /// Creates a Color from the entered HSL values
         /// </summary>
@@ -201,6 +205,7 @@ namespace LanraTec
             return color;
         }
 
+        //Color method
         /// <summary>
         /// Gets the HSL values used to create a Color
         /// </summary>
@@ -215,6 +220,7 @@ namespace LanraTec
         #endregion
 
         #region Color Attributes
+        //Color method
         /// <summary>
         /// Gets the lightness of the source color
         /// </summary>
@@ -232,6 +238,7 @@ namespace LanraTec
             return (min + max) / 2f;
         }
 
+        //Color method
         /// <summary>
         /// Gets the saturation of the source color
         /// </summary>
@@ -264,6 +271,7 @@ namespace LanraTec
             }
         }
 
+        //Color method
         /// <summary>
         /// Gets the hue of the specified Color
         /// </summary>
@@ -313,6 +321,7 @@ namespace LanraTec
 
         #region Blending
 
+        //Color static
         /// <summary>
         /// Blends the specified colors together.
         /// </summary>
@@ -326,6 +335,9 @@ namespace LanraTec
             // BlendColor; the alpha of both is dropped. Blending black onto white at 0.25 gives
             // 0.75 * 255 = 191.25, which rounds to 191.
             Percent = Percent < 0 ? 0 : Percent > 1 ? 1 : Percent;
+            // Percent is clamped to 0 to 1 and is the weight of BlendColor: with a red channel of
+            // 200, a BlendColor red of 100 and Percent 0.25, red becomes 0.25*100 + 0.75*200 =
+            // 175.
             float r = 1 - Percent;
             byte red = (byte)Math.Round((double)(Percent * BlendColor.R + r * color.R));
             byte green = (byte)Math.Round((double)(Percent * BlendColor.G + r * color.G));
@@ -333,6 +345,7 @@ namespace LanraTec
             return Color.FromArgb(red, green, blue);
         }
 
+        //Color static
         /// <summary>
         /// Creates a lighter color.
         /// </summary>
@@ -351,12 +364,15 @@ namespace LanraTec
             // Lightness moves toward 1 by Percent of the remaining distance. Lightness 0.4 at
             // Percent 0.5 becomes 0.7, and Percent 1 always gives white. Hue and saturation are
             // kept.
+            // The clamp keeps the result within 0 to 1, so HSLToColor gets a
+            // value in range.
             float l = lightness + (1f - lightness) * Percent;
             Color Clr;
             HSLToColor(hue, saturation, l, out Clr);
             return Clr;
         }
 
+        //Color static
         /// <summary>
         /// Creates a darker color.
         /// </summary>

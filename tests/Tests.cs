@@ -1,0 +1,228 @@
+/*
+ * Test runner: each test goes through the program's own classes against the controller board
+ * stand-in (stubs/picboard.py on the pseudo-terminal that tests/run starts), under Xvfb. Exits
+ * non-zero when a test fails.
+ */
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Norbevel.Deluxe.HW;
+using Norbevel.Deluxe.UI;
+
+static class Tests
+{
+	static PicController pic;
+	static int failures;
+
+	static void Check(bool condition, string what)
+	{
+		if (!condition)
+			throw new Exception("expected " + what);
+	}
+
+	static TreatmentProgram ShortProgram(Norbevel.Deluxe.HW.Panel panel, byte cycles, params int[] seconds)
+	{
+		var steps = new ProgramStep[seconds.Length];
+		for (int i = 0; i < seconds.Length; i++)
+			steps[i] = panel.createCustomProgramStep((byte)i, PicConstants.STEPFLAG_RED,
+				TimeSpan.FromSeconds(seconds[i]), 100, 10);
+		return new TreatmentProgram(panel, "Short", 1, cycles, steps);
+	}
+
+	static void PanelRunsTreatmentStepByStepToCompletion()
+	{
+		var panel = new Norbevel.Deluxe.HW.Panel(pic, 0);
+		Check(panel.Info.PanelName == "LW Panel" && panel.Info.NumPrograms == 2, "the panel read from the board");
+		int completed = -1;
+		var seen = new List<string>();
+		panel.TreatmentComplete += s => completed = s;
+		panel.StartTreatment(ShortProgram(panel, 2, 1, 1));
+		for (int i = 0; i < 100 && completed < 0; i++)
+		{
+			string at = panel.getCurrentCycle() + "/" + panel.getCurrentStep();
+			if (!seen.Contains(at))
+				seen.Add(at);
+			panel.poll();
+			Thread.Sleep(100);
+		}
+		Check(completed == 0 && !panel.IsTreatmentRunning(), "TreatmentComplete on socket 0");
+		Check(string.Join(" ", seen) == "0/0 0/1 1/0 1/1", "cycles and steps in order, got " + string.Join(" ", seen));
+	}
+
+	static void PauseHoldsTheStepAndResumeContinuesIt()
+	{
+		var panel = new Norbevel.Deluxe.HW.Panel(pic, 0);
+		panel.StartTreatment(ShortProgram(panel, 1, 2));
+		panel.PauseTreatment();
+		Thread.Sleep(2500);
+		panel.poll();
+		var status = pic.getSocketStatus(0);
+		Check(status.ProgramState == PicConstants.PROGRAMSTATE_PAUSED && status.SecondsRemaining == 2, "the paused step to keep its time");
+		Check(panel.IsTreatmentRunning(), "a paused treatment to stay running");
+		panel.ResumeTreatment();
+		Thread.Sleep(2500);
+		panel.poll();
+		Check(!panel.IsTreatmentRunning(), "the resumed step to run out");
+	}
+
+	static void StopEndsTheTreatmentOnTheBoard()
+	{
+		var panel = new Norbevel.Deluxe.HW.Panel(pic, 1);
+		int completed = -1;
+		panel.TreatmentComplete += s => completed = s;
+		panel.StartTreatment(ShortProgram(panel, 1, 60));
+		panel.StopTreatment();
+		Check(completed == 1 && pic.getSocketStatus(1).ProgramState == PicConstants.PROGRAMSTATE_IDLE, "the board idle after stop");
+	}
+
+	static void FramingBytesInTheBodyAreEscaped()
+	{
+		// 253 seconds and 0xFEFC Hz put EOP, ESC and SOP bytes into the body.
+		pic.startStep(0, 1, 0, 0xFF, 0xFEFC, 253, PicConstants.STEPFLAG_RED);
+		var status = pic.getSocketStatus(0);
+		pic.stopStep(0);
+		Check(status.ProgramState == PicConstants.PROGRAMSTATE_RUNNING && status.SecondsRemaining == 253, "the board to read 253 s");
+		Check(pic.FirmwareIdentity.Signature == "PICSTANDIN" && pic.FirmwareIdentity.SerialNumber == 4242, "the firmware identity");
+	}
+
+	static void EmptySocketIsRefused()
+	{
+		try
+		{
+			pic.queryPanelInfo(2);
+		}
+		catch (ApplicationException)
+		{
+			return;
+		}
+		throw new Exception("expected an error for the empty socket");
+	}
+
+	// Runs action on the form's thread while closing each dialog it opens; returns their texts.
+	static List<string> WithDialogs(Action action)
+	{
+		var texts = new List<string>();
+		var timer = new System.Windows.Forms.Timer { Interval = 300 };
+		timer.Tick += delegate
+		{
+			foreach (Form f in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+				if (f.Modal)
+				{
+					texts.Add(AllText(f));
+					f.DialogResult = DialogResult.Cancel;
+				}
+		};
+		timer.Start();
+		action();
+		timer.Stop();
+		return texts;
+	}
+
+	static string AllText(Control c)
+	{
+		string s = c.Text;
+		foreach (Control child in c.Controls)
+			s += " " + AllText(child);
+		return s;
+	}
+
+	static object Call(object target, string method, params object[] args)
+	{
+		return target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public)
+			.Invoke(target, args);
+	}
+
+	static int CountOf(object counter)
+	{
+		return (int)counter.GetType().GetProperty("Count").GetValue(counter, null);
+	}
+
+	static T Field<T>(object target, string name)
+	{
+		return (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+	}
+
+	static void MainWindowStartNeedsATreatmentLeftAndUsesOne(MainForm form)
+	{
+		var counter = Field<object>(form, "_NorbevelTreatments");
+		var panel = Field<Norbevel.Deluxe.HW.Panel[]>(form, "_panels")[0];
+		Call(counter, "SetCount", 0);
+		var dialogs = WithDialogs(() => Call(form, "StartButton_Click", null, EventArgs.Empty));
+		Check(dialogs.Count == 1 && dialogs[0].Contains("Out of LW treatments."), "the out-of-treatments message");
+		Check(!panel.IsTreatmentRunning() && CountOf(counter) == 0, "no start without treatments");
+
+		Call(counter, "SetCount", 1);
+		WithDialogs(() => Call(form, "StartButton_Click", null, EventArgs.Empty));
+		Check(panel.IsTreatmentRunning() && CountOf(counter) == 0, "a start to use one treatment");
+		WithDialogs(() => Call(form, "PauseButton_Click", null, EventArgs.Empty));
+		Check(panel.Pic.getSocketStatus(0).ProgramState == PicConstants.PROGRAMSTATE_PAUSED, "the pause button to pause the board");
+		WithDialogs(() => panel.StopTreatment());
+		Check(!panel.IsTreatmentRunning(), "stop to end it");
+	}
+
+	static void UsbRefillIsCheckedBeforeItCounts(MainForm form)
+	{
+		var counter = Field<object>(form, "_NorbevelTreatments");
+		Call(counter, "SetCount", 0);
+		string stick = "/media/pi/TESTSTICK";
+		Directory.CreateDirectory(stick);
+		File.WriteAllText(Path.Combine(stick, "refill.txt"), "1234 notanumber");
+		var dialogs = WithDialogs(form.CheckForUSBTreatments);
+		Check(dialogs.Count == 1 && dialogs[0].Contains("Refill is invalid"), "an invalid refill refused");
+		File.WriteAllText(Path.Combine(stick, "refill.txt"), "1234 5678");
+		dialogs = WithDialogs(form.CheckForUSBTreatments);
+		Check(dialogs.Count == 1 && dialogs[0].Contains("Refill is invalid") && CountOf(counter) == 0, "a wrong unlock code refused");
+		Directory.Delete(stick, true);
+		dialogs = WithDialogs(form.CheckForUSBTreatments);
+		Check(dialogs.Count == 1 && dialogs[0].Contains("No USB treatment file found"), "the missing-file message");
+	}
+
+	static void MainWindowReadsTheBoardAtStart(MainForm form)
+	{
+		var treatments = Field<List<MainForm.Treatment>[]>(form, "_treatments");
+		Check(treatments[0].Count == 2 && treatments[0][0].Name == "Rejuvenate" && treatments[0][0].Cycles == 2, "socket 1 treatments");
+		Check(treatments[0][0].Steps.Count == 2 && treatments[0][0].calculateProgramTime() == 240, "Rejuvenate steps and time");
+		Check(treatments[1].Count == 1 && treatments[2] == null, "socket 2 treatments and an empty socket 3");
+		Check(File.Exists(Path.Combine(DeluxeConfig.GetConfigDirectory(), "UIConfig.cfg")), "the settings file written");
+	}
+
+	static void Run(string name, Action test)
+	{
+		try
+		{
+			test();
+			Console.WriteLine("ok   " + name);
+		}
+		catch (Exception ex)
+		{
+			failures++;
+			Console.WriteLine("FAIL " + name + ": " + (ex.InnerException ?? ex).Message);
+		}
+	}
+
+	[STAThread]
+	static int Main(string[] args)
+	{
+		pic = new PicController(args[0]);
+		Run("panel runs a treatment step by step to completion", PanelRunsTreatmentStepByStepToCompletion);
+		Run("pause holds the step and resume continues it", PauseHoldsTheStepAndResumeContinuesIt);
+		Run("stop ends the treatment on the board", StopEndsTheTreatmentOnTheBoard);
+		Run("framing bytes in the body are escaped", FramingBytesInTheBodyAreEscaped);
+		Run("an empty socket is refused", EmptySocketIsRefused);
+
+		DeluxeConfig.SetConfigValue(DeluxeConfig.Settings.PORT, args[1]);
+		MainForm form = null;
+		Run("main window reads the board at start", () => { form = new MainForm(); MainWindowReadsTheBoardAtStart(form); });
+		if (form != null)
+		{
+			form.Show();
+			Run("start needs a treatment left and uses one", () => MainWindowStartNeedsATreatmentLeftAndUsesOne(form));
+			Run("a USB refill is checked before it counts", () => UsbRefillIsCheckedBeforeItCounts(form));
+		}
+		Console.WriteLine(failures == 0 ? "all passed" : failures + " failed");
+		return failures == 0 ? 0 : 1;
+	}
+}
