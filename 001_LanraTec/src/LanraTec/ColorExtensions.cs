@@ -246,27 +246,30 @@ namespace LanraTec
         /// <returns>A value between 0 and 1</returns>
         public static float Saturation(this Color color)
         {
-            // This uses the same saturation rule as ColorToHSL and gives 0 for any grey.
-            float r = (float)color.R / 255f;
-            float g = (float)color.G / 255f;
-            float b = (float)color.B / 255f;
-            float min = Math.Min(r, Math.Min(g, b));
-            float max = Math.Max(r, Math.Max(g, b));
-            float lightness = (min + max) / 2f;
+            float r = (float)color.R / 0xFF;
+            float g = (float)color.G / 0xFF;
+            float b = (float)color.B / 0xFF;
+
+            float min = System.Math.Min(r, System.Math.Min(g, b));
+            float max = System.Math.Max(r, System.Math.Max(g, b));
+
+            float Lightness = (min + max) / 2;
+
             if (min == max)
             {
-                return 0;
+                return 0f;
             }
             else
             {
-                float delta = max - min;
-                if (lightness < 0.5)
+                float dif = max - min;
+
+                if (Lightness < 0.5f)
                 {
-                    return delta / (max + min);
+                    return dif / (max + min);
                 }
                 else
                 {
-                    return delta / (2f - max - min);
+                    return dif / (2.0f - max - min);
                 }
             }
         }
@@ -279,40 +282,41 @@ namespace LanraTec
         /// <returns>A value between 0 and 1</returns>
         public static float Hue(this Color color)
         {
-            // This uses the same hue rule as ColorToHSL and gives 0 for any grey.
-            float r = (float)color.R / 255f;
-            float g = (float)color.G / 255f;
-            float b = (float)color.B / 255f;
-            float min = Math.Min(r, Math.Min(g, b));
-            float max = Math.Max(r, Math.Max(g, b));
-            float lightness = (min + max) / 2f;
+            float r = (float)color.R / 0xFF;
+            float g = (float)color.G / 0xFF;
+            float b = (float)color.B / 0xFF;
+
+            float min = System.Math.Min(r, System.Math.Min(g, b));
+            float max = System.Math.Max(r, System.Math.Max(g, b));
+
+            float lightness = (min + max) / 2;
+
             if (min == max)
             {
-                return 0;
+                return 0f;
             }
             else
             {
-                float delta = max - min;
+                float dif = max - min;
+
                 float hue;
                 if (r == max)
                 {
-                    hue = (g - b) / delta;
+                    hue = (g - b) / dif;
+                }
+                else if (g == max)
+                {
+                    hue = 2.0f + (b - r) / dif;
                 }
                 else
                 {
-                    if (g == max)
-                    {
-                        hue = 2 + ((b - r) / delta);
-                    }
-                    else
-                    {
-                        hue = 4 + ((r - g) / delta);
-                    }
+                    hue = 4.0f + (r - g) / dif;
                 }
-                hue = hue / 6f;
+                hue /= 6.0f;
+
                 if (hue < 0)
                 {
-                    hue += 1;
+                    hue += 1.0f;
                 }
                 return hue;
             }
@@ -357,19 +361,21 @@ namespace LanraTec
         public static Color ToLighterColor(this Color color, float Percent)
         {
             Percent = Percent < 0 ? 0 : Percent > 1 ? 1 : Percent;
+
             float hue;
             float saturation;
             float lightness;
             GetHSLValues(color, out hue, out saturation, out lightness);
-            // Lightness moves toward 1 by Percent of the remaining distance. Lightness 0.4 at
-            // Percent 0.5 becomes 0.7, and Percent 1 always gives white. Hue and saturation are
-            // kept.
-            // The clamp keeps the result within 0 to 1, so HSLToColor gets a
+
+            // Moves lightness the given fraction of the way toward 1: lightness 0.4 with Percent
+            // 0.5 becomes 0.7. The clamp keeps the result within 0 to 1, so HSLToColor gets a
             // value in range.
-            float l = lightness + (1f - lightness) * Percent;
-            Color Clr;
-            HSLToColor(hue, saturation, l, out Clr);
-            return Clr;
+            float newLightness = lightness + ((1f - lightness) * Percent);
+
+            Color newColor;
+            HSLToColor(hue, saturation, newLightness, out newColor);
+
+            return newColor;
         }
 
         //Color static
@@ -384,16 +390,20 @@ namespace LanraTec
         public static Color ToDarkerColor(this Color color, float Percent)
         {
             Percent = Percent < 0 ? 0 : Percent > 1 ? 1 : Percent;
+
             float hue;
             float saturation;
             float lightness;
             GetHSLValues(color, out hue, out saturation, out lightness);
-            // Lightness is scaled toward 0. Lightness 0.6 at Percent 0.5 becomes 0.3, and Percent
-            // 1 always gives black.
-            float l = lightness * (1f - Percent);
-            Color Clr;
-            HSLToColor(hue, saturation, l, out Clr);
-            return Clr;
+
+            // Scales lightness toward 0: 0.4 with Percent 0.5 becomes 0.2, and Percent 1 gives
+            // black.
+            float newLightness = lightness * (1f - Percent);
+
+            Color newColor;
+            HSLToColor(hue, saturation, newLightness, out newColor);
+
+            return newColor;
         }
         #endregion
     }
