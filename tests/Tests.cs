@@ -102,16 +102,21 @@ static class Tests
 	}
 
 	// Runs action on the form's thread while closing each dialog it opens; returns their texts.
-	static List<string> WithDialogs(Action action)
+	static List<string> WithDialogs(Action action, string keypadEntry = null)
 	{
 		var texts = new List<string>();
 		var timer = new System.Windows.Forms.Timer { Interval = 300 };
 		timer.Tick += delegate
 		{
 			foreach (Form f in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
-				if (f.Modal)
+				if (f.Modal && f is LanraTec.Keypad && keypadEntry != null)
 				{
-					texts.Add(AllText(f));
+					((LanraTec.Keypad)f).Value = keypadEntry;
+					f.DialogResult = DialogResult.OK;
+				}
+				else if (f.Modal)
+				{
+					texts.Add(f.GetType().Name + (f.Owner != null ? " of " + f.Owner.GetType().Name : "") + ": " + AllText(f));
 					f.DialogResult = DialogResult.Cancel;
 				}
 		};
@@ -161,6 +166,15 @@ static class Tests
 		Check(panel.Pic.getSocketStatus(0).ProgramState == PicConstants.PROGRAMSTATE_PAUSED, "the pause button to pause the board");
 		WithDialogs(() => panel.StopTreatment());
 		Check(!panel.IsTreatmentRunning(), "stop to end it");
+	}
+
+	static void ConfigOpensTheAdminScreenOnlyForTheAdminPin(MainForm form)
+	{
+		var dialogs = WithDialogs(() => Call(form, "ConfigButton_Click", null, EventArgs.Empty), "9999");
+		Check(dialogs.Count == 0, "no admin screen for a wrong PIN");
+		dialogs = WithDialogs(() => Call(form, "ConfigButton_Click", null, EventArgs.Empty),
+			DeluxeConfig.GetConfigValue(DeluxeConfig.Settings.AdminPIN));
+		Check(dialogs.Count == 1 && dialogs[0].StartsWith("AdminForm of MainForm"), "the admin screen over the main window");
 	}
 
 	static void UsbRefillIsCheckedBeforeItCounts(MainForm form)
@@ -220,6 +234,7 @@ static class Tests
 		{
 			form.Show();
 			Run("start needs a treatment left and uses one", () => MainWindowStartNeedsATreatmentLeftAndUsesOne(form));
+			Run("config opens the admin screen only for the admin PIN", () => ConfigOpensTheAdminScreenOnlyForTheAdminPin(form));
 			Run("a USB refill is checked before it counts", () => UsbRefillIsCheckedBeforeItCounts(form));
 		}
 		Console.WriteLine(failures == 0 ? "all passed" : failures + " failed");
