@@ -102,7 +102,7 @@ static class Tests
 	}
 
 	// Runs action on the form's thread while closing each dialog it opens; returns their texts.
-	static List<string> WithDialogs(Action action, string keypadEntry = null)
+	static List<string> WithDialogs(Action action, string keypadEntry = null, DialogResult answer = DialogResult.Cancel)
 	{
 		var texts = new List<string>();
 		var timer = new System.Windows.Forms.Timer { Interval = 300 };
@@ -117,7 +117,7 @@ static class Tests
 				else if (f.Modal)
 				{
 					texts.Add(f.GetType().Name + (f.Owner != null ? " of " + f.Owner.GetType().Name : "") + ": " + AllText(f));
-					f.DialogResult = DialogResult.Cancel;
+					f.DialogResult = answer;
 				}
 		};
 		timer.Start();
@@ -166,6 +166,15 @@ static class Tests
 		Check(panel.Pic.getSocketStatus(0).ProgramState == PicConstants.PROGRAMSTATE_PAUSED, "the pause button to pause the board");
 		WithDialogs(() => panel.StopTreatment());
 		Check(!panel.IsTreatmentRunning(), "stop to end it");
+
+		// The next treatment on socket 1 is the customizable one: it opens the customize screen.
+		Call(form, "NextButton_Click", null, EventArgs.Empty);
+		Call(counter, "SetCount", 1);
+		var custom = WithDialogs(() => Call(form, "StartButton_Click", null, EventArgs.Empty), null, DialogResult.OK);
+		Check(custom.Count == 1 && custom[0].StartsWith("AddLWForm"), "the customize screen, got " + string.Join("|", custom));
+		var status = panel.Pic.getSocketStatus(0);
+		Check(panel.IsTreatmentRunning() && status.SecondsRemaining > 110 && status.SecondsRemaining <= 120, "the customized step running");
+		WithDialogs(() => panel.StopTreatment());
 	}
 
 	static void ConfigOpensTheAdminScreenOnlyForTheAdminPin(MainForm form)
