@@ -108,7 +108,7 @@ static class Tests
 		var timer = new System.Windows.Forms.Timer { Interval = 300 };
 		timer.Tick += delegate
 		{
-			foreach (Form f in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+			foreach (Form f in System.Linq.Enumerable.ToList(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
 				if (f.Modal && f is LanraTec.Keypad && keypadEntry != null)
 				{
 					((LanraTec.Keypad)f).Value = keypadEntry;
@@ -140,6 +140,11 @@ static class Tests
 			.Invoke(target, args);
 	}
 
+	static void Press(MainForm form, string handler)
+	{
+		Call(form, handler, null, EventArgs.Empty);
+	}
+
 	static int CountOf(object counter)
 	{
 		return (int)counter.GetType().GetProperty("Count").GetValue(counter, null);
@@ -155,22 +160,22 @@ static class Tests
 		var counter = Field<object>(form, "_NorbevelTreatments");
 		var panel = Field<Norbevel.Deluxe.HW.Panel[]>(form, "_panels")[0];
 		Call(counter, "SetCount", 0);
-		var dialogs = WithDialogs(() => Call(form, "StartButton_Click", null, EventArgs.Empty));
+		var dialogs = WithDialogs(() => Press(form, "StartButton_Click"));
 		Check(dialogs.Count == 1 && dialogs[0].Contains("Out of LW treatments."), "the out-of-treatments message");
 		Check(!panel.IsTreatmentRunning() && CountOf(counter) == 0, "no start without treatments");
 
 		Call(counter, "SetCount", 1);
-		WithDialogs(() => Call(form, "StartButton_Click", null, EventArgs.Empty));
+		WithDialogs(() => Press(form, "StartButton_Click"));
 		Check(panel.IsTreatmentRunning() && CountOf(counter) == 0, "a start to use one treatment");
-		WithDialogs(() => Call(form, "PauseButton_Click", null, EventArgs.Empty));
+		WithDialogs(() => Press(form, "PauseButton_Click"));
 		Check(panel.Pic.getSocketStatus(0).ProgramState == PicConstants.PROGRAMSTATE_PAUSED, "the pause button to pause the board");
 		WithDialogs(() => panel.StopTreatment());
 		Check(!panel.IsTreatmentRunning(), "stop to end it");
 
 		// The next treatment on socket 1 is the customizable one: it opens the customize screen.
-		Call(form, "NextButton_Click", null, EventArgs.Empty);
+		Press(form, "NextButton_Click");
 		Call(counter, "SetCount", 1);
-		var custom = WithDialogs(() => Call(form, "StartButton_Click", null, EventArgs.Empty), null, DialogResult.OK);
+		var custom = WithDialogs(() => Press(form, "StartButton_Click"), null, DialogResult.OK);
 		Check(custom.Count == 1 && custom[0].StartsWith("AddLWForm"), "the customize screen, got " + string.Join("|", custom));
 		var status = panel.Pic.getSocketStatus(0);
 		Check(panel.IsTreatmentRunning() && status.SecondsRemaining > 110 && status.SecondsRemaining <= 120, "the customized step running");
@@ -179,9 +184,9 @@ static class Tests
 
 	static void ConfigOpensTheAdminScreenOnlyForTheAdminPin(MainForm form)
 	{
-		var dialogs = WithDialogs(() => Call(form, "ConfigButton_Click", null, EventArgs.Empty), "9999");
+		var dialogs = WithDialogs(() => Press(form, "ConfigButton_Click"), "9999");
 		Check(dialogs.Count == 0, "no admin screen for a wrong PIN");
-		dialogs = WithDialogs(() => Call(form, "ConfigButton_Click", null, EventArgs.Empty),
+		dialogs = WithDialogs(() => Press(form, "ConfigButton_Click"),
 			DeluxeConfig.GetConfigValue(DeluxeConfig.Settings.AdminPIN));
 		Check(dialogs.Count == 1 && dialogs[0].StartsWith("AdminForm of MainForm"), "the admin screen over the main window");
 	}
