@@ -5,6 +5,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -99,6 +100,29 @@ static class Tests
 			return;
 		}
 		throw new Exception("expected an error for the empty socket");
+	}
+
+	static void ButtonDrawsAtAnySizeAndClicksOnlyForItsOwnKeyPress()
+	{
+		using (var form = new Form())
+		{
+			var button = new LanraTec.CustomButton { Size = new Size(80, 40) };
+			int clicks = 0;
+			button.Click += delegate { clicks++; };
+			form.Controls.Add(button);
+			form.Controls.Add(new LanraTec.CustomButton());
+			// Drawn with the default colours, before any is assigned.
+			using (var bitmap = new Bitmap(80, 40))
+				button.DrawToBitmap(bitmap, new Rectangle(0, 0, 80, 40));
+			// An arrow moves the focus on; a Space key-up then is no press of this button.
+			Call(button, "OnKeyDown", new KeyEventArgs(Keys.Left));
+			Call(button, "OnKeyUp", new KeyEventArgs(Keys.Space));
+			Check(clicks == 0, "no click from a key-up without its key-down");
+			Call(button, "OnKeyDown", new KeyEventArgs(Keys.Space));
+			Call(button, "OnKeyUp", new KeyEventArgs(Keys.Space));
+			Check(clicks == 1, "a click from Space");
+			button.Size = Size.Empty;
+		}
 	}
 
 	// Runs action on the form's thread while closing each dialog it opens; returns their texts.
@@ -215,6 +239,12 @@ static class Tests
 		Check(treatments[0][0].Steps.Count == 2 && treatments[0][0].calculateProgramTime() == 240, "Rejuvenate steps and time");
 		Check(treatments[1].Count == 1 && treatments[2] == null, "socket 2 treatments and an empty socket 3");
 		Check(File.Exists(Path.Combine(DeluxeConfig.GetConfigDirectory(), "UIConfig.cfg")), "the settings file written");
+
+		// A save before any setting is read, as at a start, keeps what the file holds.
+		string port = DeluxeConfig.GetConfigValue(DeluxeConfig.Settings.PORT);
+		typeof(DeluxeConfig).GetField("_config", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		WithDialogs(() => DeluxeConfig.SaveConfiguration());
+		Check(DeluxeConfig.GetConfigValue(DeluxeConfig.Settings.PORT) == port, "the saved settings kept");
 	}
 
 	static void Run(string name, Action test)
@@ -240,6 +270,7 @@ static class Tests
 		Run("stop ends the treatment on the board", StopEndsTheTreatmentOnTheBoard);
 		Run("framing bytes in the body are escaped", FramingBytesInTheBodyAreEscaped);
 		Run("an empty socket is refused", EmptySocketIsRefused);
+		Run("a button draws at any size and clicks only for its own key press", ButtonDrawsAtAnySizeAndClicksOnlyForItsOwnKeyPress);
 
 		DeluxeConfig.SetConfigValue(DeluxeConfig.Settings.PORT, args[1]);
 		MainForm form = null;

@@ -66,8 +66,9 @@ namespace LanraTec
         private Point lastCursorCoordinates;
 
         /// <summary>
-        /// Each of these is built only by its property setter (BorderColor, PressedColor,
-        /// StartColor, ForeColor), so it stays null until that property is assigned.
+        /// Each of these is built first from the default colors in the constructor, then again by
+        /// its property setter (BorderColor, PressedColor, StartColor, ForeColor), which disposes
+        /// the one it replaces.
         /// </summary>
         private Pen _borderPen;
         private Brush _borderBrush;
@@ -77,9 +78,9 @@ namespace LanraTec
 
         private System.ComponentModel.IContainer components = null;
         /// <summary>
-        /// Set by OnKeyDown and cleared once OnKeyUp raises Click for Space or Enter. While it is
-        /// set, OnPaint draws the button pressed, and a key-up without a matching key-down here
-        /// raises no Click.
+        /// Set by OnKeyDown for Space or Enter, cleared by any other key down and once OnKeyUp
+        /// raises Click for Space or Enter. While it is set, OnPaint draws the button pressed, and
+        /// a key-up without a matching key-down here raises no Click.
         /// </summary>
         private bool bGotKeyDown = false;
 
@@ -90,6 +91,12 @@ namespace LanraTec
 
             // Replaces the inherited font with a bold copy of the same face and size.
             Font = new Font(Font.Name, Font.Size, FontStyle.Bold);
+
+            _buttonBrush = new SolidBrush(startColorValue);
+            _pressedBrush = new SolidBrush(pressedColorValue);
+            _borderBrush = new SolidBrush(borderColorValue);
+            _borderPen = new Pen(borderColorValue, 1.0F);
+            _textBrush = new SolidBrush(ForeColor);
         }
 
         /// <summary>
@@ -125,6 +132,7 @@ namespace LanraTec
                 startColorValue = value;
                 // _buttonBrush is the flat fill in solid mode and fills the end bands in gradient
                 // mode.
+                _buttonBrush.Dispose();
                 _buttonBrush = new SolidBrush(value);
                 Invalidate();
             }
@@ -153,6 +161,7 @@ namespace LanraTec
             set
             {
                 pressedColorValue = value;
+                _pressedBrush.Dispose();
                 _pressedBrush = new SolidBrush(value);
                 Invalidate();
             }
@@ -167,8 +176,10 @@ namespace LanraTec
             set
             {
                 borderColorValue = value;
+                _borderBrush.Dispose();
                 _borderBrush = new SolidBrush(value);
                 // This 1-pixel pen outlines the inner rectangle in solid mode.
+                _borderPen.Dispose();
                 _borderPen = new Pen(value, 1.0F);
                 Invalidate();
             }
@@ -180,6 +191,7 @@ namespace LanraTec
             set
             {
                 base.ForeColor = value;
+                _textBrush.Dispose();
                 _textBrush = new SolidBrush(value);
                 Invalidate();
             }
@@ -236,8 +248,8 @@ namespace LanraTec
         protected override void OnResize(EventArgs e)
         {
             // Assigning through the property disposes the old bitmap and makes a new one at the
-            // new size.
-            DoubleBufferImage = new Bitmap(ClientSize.Width, ClientSize.Height);
+            // new size, at least 1x1, because a bitmap cannot have a zero side.
+            DoubleBufferImage = new Bitmap(Math.Max(ClientSize.Width, 1), Math.Max(ClientSize.Height, 1));
             base.OnResize(e);
 
             Invalidate();
@@ -282,6 +294,7 @@ namespace LanraTec
                 // Capturing keeps mouse moves and the release coming here even when the cursor
                 // leaves the bounds.
                 Capture = true;
+                lastCursorCoordinates = e.Location;
                 Focus();
                 Invalidate();
             }
@@ -308,11 +321,11 @@ namespace LanraTec
 
         protected override void OnKeyDown(KeyEventArgs e)
         {
-            this.bGotKeyDown = true;
+            this.bGotKeyDown = e.KeyCode == Keys.Space || e.KeyCode == Keys.Enter;
 
-            // Space and Enter only draw the pressed state here, and the click comes on key-up.
-            // Arrow keys move focus to the previous or next control, wrapping around. Any other
-            // key clears the flag and goes to the base handler.
+            // Only Space and Enter set the flag. They only draw the pressed state here, and the
+            // click comes on key-up. Arrow keys move focus to the previous or next control,
+            // wrapping around. Any other key goes to the base handler.
             switch (e.KeyCode)
             {
                 case Keys.Space:
@@ -482,6 +495,7 @@ namespace LanraTec
                 // The text is centered in rc, which is the gradient region or the inset rectangle,
                 // not always the whole control.
                 gOff.DrawString(Text, Font, _textBrush, rc, sf);
+                sf.Dispose();
 
                 if (bOuterBorder)
                 {
@@ -500,6 +514,7 @@ namespace LanraTec
                 sf.LineAlignment = StringAlignment.Center;
                 // If drawing fails, the exception's type name is drawn in place of the button.
                 gOff.DrawString(oex.GetType().ToString(), Font, _textBrush, ClientRectangle, sf);
+                sf.Dispose();
             }
             finally
             {
@@ -515,6 +530,12 @@ namespace LanraTec
             if (disposing && components != null)
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                DoubleBufferImage = null;
+                foreach (IDisposable gdi in new IDisposable[] { _outerBorderPen, _disabledBrush, _borderPen, _borderBrush, _pressedBrush, _buttonBrush, _textBrush })
+                    gdi.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -16,6 +16,16 @@ namespace LanraTec
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                // The bitmaps loaded in InitializeComponent are released with the form.
+                foreach (System.Windows.Forms.Control control in Controls)
+                    if (control.BackgroundImage != null)
+                        control.BackgroundImage.Dispose();
+                ClearButton.Image.Dispose();
+                OKButton.Image.Dispose();
+                BackgroundImage.Dispose();
+            }
             base.Dispose(disposing);
         }
 

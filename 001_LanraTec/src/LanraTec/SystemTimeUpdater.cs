@@ -64,12 +64,12 @@ namespace LanraTec
                 utcSysTime.Day = (ushort)newTime.Day;
                 // The DayOfWeek enum numbers Sunday as 0, the same numbering SYSTEMTIME uses.
                 utcSysTime.DayOfWeek = (ushort)newTime.DayOfWeek;
-                // Example: an input of 14:30 is sent as hour 15, minute 30, second 59, millisecond
-                // 0.
-                utcSysTime.Hour = (ushort)((newTime.Hour + 1) % 24);
+                // Example: an input of 14:30:15 is sent as hour 14, minute 30, second 15,
+                // millisecond 0.
+                utcSysTime.Hour = (ushort)newTime.Hour;
                 utcSysTime.Minute = (ushort)newTime.Minute;
-                // Seconds are always set to 59 and milliseconds to 0, whatever newTime holds.
-                utcSysTime.Second = 59;
+                utcSysTime.Second = (ushort)newTime.Second;
+                // Milliseconds are always set to 0, whatever newTime holds.
                 utcSysTime.Millisecond = 0;
 
                 // SetSystemTime treats the fields as UTC, and newTime.Kind is not checked. A

@@ -1,9 +1,9 @@
 /*
  * Keeps device settings in a static string dictionary keyed by the names of the Settings members,
  * with each member's EnumDescription text as its default value. The first read or write of any
- * setting loads the dictionary from an XML file in the config directory. Changes stay in memory
- * until SaveConfiguration writes the whole dictionary back. Load and save failures are reported in
- * message boxes whose text comes from DeluxeStrings.
+ * setting, or the first save, loads the dictionary from an XML file in the config directory.
+ * Changes stay in memory until SaveConfiguration writes the whole dictionary back. Load and save
+ * failures are reported in message boxes whose text comes from DeluxeStrings.
  */
 using System;
 using System.IO;
@@ -39,7 +39,7 @@ namespace Norbevel.Deluxe.UI
 		}
 
 		/// <summary>
-		/// Null until the first get or set triggers LoadConfiguration; each branch of
+		/// Null until the first get, set or save triggers LoadConfiguration; each branch of
 		/// LoadConfiguration assigns a dictionary to it.
 		/// </summary>
 		private static SerializableDictionary<string, string> _config;
@@ -100,6 +100,10 @@ namespace Norbevel.Deluxe.UI
 		/// </summary>
 		public static bool SaveConfiguration()
 		{
+			// Loaded first when nothing has been read yet, so the saved file keeps its settings.
+			if (_config == null)
+				LoadConfiguration();
+
 			try
 			{
 				return serialize(_config, getConfigFile());
