@@ -69,6 +69,22 @@ static class Tests
 		Check(!panel.IsTreatmentRunning(), "the resumed step to run out");
 	}
 
+	static void RemainingTimeLeavesOutPausesAfterAStoppedTreatment()
+	{
+		// Socket 2's program has a one-minute pause between two one-minute steps.
+		var panel = new Norbevel.Deluxe.HW.Panel(pic, 1);
+		panel._treatmenthaspausestep = 1;
+		var seen = new List<int>();
+		for (int run = 0; run < 2; run++)
+		{
+			panel.StartTreatment(panel.getProgram(0));
+			panel.calculateRemainingTreatmentTime();
+			seen.Add(panel.calculateRemainingTreatmentTime());
+			panel.StopTreatment();
+		}
+		Check(seen[0] > 110 && seen[0] <= 120 && Math.Abs(seen[1] - seen[0]) <= 1, "two minutes left each run, got " + string.Join(" ", seen));
+	}
+
 	static void StopEndsTheTreatmentOnTheBoard()
 	{
 		var panel = new Norbevel.Deluxe.HW.Panel(pic, 1);
@@ -267,6 +283,7 @@ static class Tests
 		pic = new PicController(args[0]);
 		Run("panel runs a treatment step by step to completion", PanelRunsTreatmentStepByStepToCompletion);
 		Run("pause holds the step and resume continues it", PauseHoldsTheStepAndResumeContinuesIt);
+		Run("remaining time leaves out pauses after a stopped treatment", RemainingTimeLeavesOutPausesAfterAStoppedTreatment);
 		Run("stop ends the treatment on the board", StopEndsTheTreatmentOnTheBoard);
 		Run("framing bytes in the body are escaped", FramingBytesInTheBodyAreEscaped);
 		Run("an empty socket is refused", EmptySocketIsRefused);

@@ -189,6 +189,8 @@ namespace Norbevel.Deluxe.HW
 		{
 			if (CurrentTreatmentProgram != null)
 				StopTreatment();
+            // A treatment stopped before its pauses ran leaves their length behind.
+            _totalpauselength = 0;
             _startflag = 1;
 			CurrentTreatmentProgram = p;
 			CurrentStep = 0;
