@@ -141,6 +141,27 @@ static class Tests
 		}
 	}
 
+	static void CiphersReadBackWhatTheyWrote()
+	{
+		Type crypto = typeof(Norbevel.Shell.CryptoLib);
+		Type action = crypto.GetNestedType("CryptoAction", BindingFlags.NonPublic);
+		object encrypt = Enum.ToObject(action, 1), decrypt = Enum.ToObject(action, 2);
+		const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Static;
+		var text = crypto.GetMethod("EncryptOrDecryptDES", flags, null, new[] { typeof(string), typeof(string), typeof(string), action }, null);
+		string log = "Rejuvenate, 2 cycles".PadRight(200, '.');
+		string secret = (string)text.Invoke(null, new object[] { log, "8charkey", "sixteen char iv!", encrypt });
+		Check((string)text.Invoke(null, new object[] { secret, "8charkey", "sixteen char iv!", decrypt }) == log, "the text back");
+
+		string plain = Path.GetTempFileName(), sealedFile = Path.GetTempFileName(), opened = Path.GetTempFileName();
+		File.WriteAllText(plain, log);
+		var file = crypto.GetMethod("EncryptOrDecrypt", flags);
+		object des = Enum.ToObject(crypto.GetNestedType("CryptoType", BindingFlags.NonPublic), 0);
+		byte[] key = { 1, 2, 3, 4, 5, 6, 7, 8 };
+		file.Invoke(null, new object[] { des, plain, sealedFile, key, key, encrypt });
+		file.Invoke(null, new object[] { des, sealedFile, opened, key, key, decrypt });
+		Check(File.ReadAllText(opened).TrimEnd('\0') == log, "the file back");
+	}
+
 	// Runs action on the form's thread while closing each dialog it opens; returns their texts.
 	static List<string> WithDialogs(Action action, string keypadEntry = null, DialogResult answer = DialogResult.Cancel)
 	{
@@ -263,6 +284,44 @@ static class Tests
 		Check(DeluxeConfig.GetConfigValue(DeluxeConfig.Settings.PORT) == port, "the saved settings kept");
 	}
 
+	static void TreatmentTimeLeavesOutItsPauses()
+	{
+		var red = new MainForm.TreatmentStep { Duration = 60, Flags = PicConstants.STEPFLAG_RED };
+		var pause = new MainForm.TreatmentStep { Duration = 60 };
+		var info = new TreatmentInfo();
+		var shown = new List<string>();
+		foreach (var steps in new[] { new[] { red, pause }, new[] { red, red } })
+		{
+			info.Treatment = new MainForm.Treatment { Name = "Two", Cycles = 2, Steps = new List<MainForm.TreatmentStep>(steps) };
+			info.Reset();
+			shown.Add(Field<Label>(info, "TreatmentTimeDisplay").Text);
+		}
+		Check(shown[0].EndsWith(" 02:00") && shown[1].EndsWith(" 04:00"), "2 and 4 minutes, got " + string.Join(" | ", shown));
+	}
+
+	static void DiagnosticsReadTheBoardAndRefreshStaysReachable(MainForm form)
+	{
+		using (var admin = new AdminForm())
+		{
+			admin.Pic = Field<PicController>(form, "_pic");
+			Call(admin, "RefreshPicStatusButton_Click", null, EventArgs.Empty);
+			Check(Field<TextBox>(admin, "PicStatusLabel").Text.Contains("PICSTANDIN"), "the firmware identity shown");
+			Check(!Field<Button>(admin, "CloseDiagButton").Bounds.IntersectsWith(Field<Button>(admin, "PicStatusButton").Bounds),
+				"the hide button beside the refresh button, not over it");
+		}
+	}
+
+	static void UpdateRunsToItsEnd()
+	{
+		string log = "/tmp/norbevel-host.log";
+		File.Delete(log);
+		using (var admin = new AdminForm())
+			Call(admin, "UpdateFormOKButton_Click", null, EventArgs.Empty);
+		for (int i = 0; i < 100 && !(File.Exists(log) && File.ReadAllText(log).Contains("lwupdate ran")); i++)
+			Thread.Sleep(100);
+		Check(File.Exists(log) && File.ReadAllText(log).Contains("lwupdate ran"), "the update script to finish");
+	}
+
 	static void Run(string name, Action test)
 	{
 		try
@@ -288,6 +347,9 @@ static class Tests
 		Run("framing bytes in the body are escaped", FramingBytesInTheBodyAreEscaped);
 		Run("an empty socket is refused", EmptySocketIsRefused);
 		Run("a button draws at any size and clicks only for its own key press", ButtonDrawsAtAnySizeAndClicksOnlyForItsOwnKeyPress);
+		Run("the ciphers read back what they wrote", CiphersReadBackWhatTheyWrote);
+		Run("the treatment time leaves out its pauses", TreatmentTimeLeavesOutItsPauses);
+		Run("the update runs to its end", UpdateRunsToItsEnd);
 
 		DeluxeConfig.SetConfigValue(DeluxeConfig.Settings.PORT, args[1]);
 		MainForm form = null;
@@ -298,6 +360,7 @@ static class Tests
 			Run("start needs a treatment left and uses one", () => MainWindowStartNeedsATreatmentLeftAndUsesOne(form));
 			Run("config opens the admin screen only for the admin PIN", () => ConfigOpensTheAdminScreenOnlyForTheAdminPin(form));
 			Run("a USB refill is checked before it counts", () => UsbRefillIsCheckedBeforeItCounts(form));
+			Run("diagnostics read the board and refresh stays reachable", () => DiagnosticsReadTheBoardAndRefreshStaysReachable(form));
 		}
 		Console.WriteLine(failures == 0 ? "all passed" : failures + " failed");
 		return failures == 0 ? 0 : 1;

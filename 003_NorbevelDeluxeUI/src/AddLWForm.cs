@@ -46,7 +46,8 @@ namespace Norbevel.Deluxe.UI
 		{
 			InitializeComponent();
 			
-			// The screen is operated by touch, so the pointer is hidden while this dialog exists.
+			// The screen is operated by touch, so the pointer is hidden while this dialog exists;
+			// Dispose shows it again.
 			Cursor.Hide();
 
 			// Load localized strings into UI controls.
@@ -368,6 +369,7 @@ namespace Norbevel.Deluxe.UI
 				{
 					components.Dispose();
 				}
+				Cursor.Show();
 			}
 			base.Dispose(disposing);
 		}

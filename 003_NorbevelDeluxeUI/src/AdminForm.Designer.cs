@@ -615,7 +615,7 @@ namespace Norbevel.Deluxe.UI
 
 				String pin1 = keypad.Value;
 
-				keypad.Text =
+				keypad.Prompt =
 					DeluxeStrings.GetLocalizedString(
 					DeluxeStrings.Strings.Admin_PINNewAgain);
 				keypad.Value = String.Empty;
@@ -918,11 +918,13 @@ namespace Norbevel.Deluxe.UI
             ProcessStartInfo startInfo = new ProcessStartInfo();
             startInfo.FileName = "sudo";
             startInfo.Arguments = "sh /home/pi/Norbevel/lwupdate";
+            // Nothing here reads the scripts' output, so it goes to this program's own output: a
+            // redirected pipe that nobody reads fills up and stops the script.
             startInfo.UseShellExecute = false;
             startInfo.CreateNoWindow = true;
-            startInfo.RedirectStandardOutput = true;
-            startInfo.RedirectStandardError = true;
-            Process.Start(startInfo);
+            startInfo.RedirectStandardOutput = false;
+            startInfo.RedirectStandardError = false;
+            Process.Start(startInfo).Dispose();
         }
 
         private void UpdateFormCancelButton_Click(object sender, EventArgs e)
@@ -1015,9 +1017,9 @@ namespace Norbevel.Deluxe.UI
             startInfo.Arguments = "sh /home/pi/Norbevel/calibration";
             startInfo.UseShellExecute = false;
             startInfo.CreateNoWindow = true;
-            startInfo.RedirectStandardOutput = true;
-            startInfo.RedirectStandardError = true;
-            Process.Start(startInfo);
+            startInfo.RedirectStandardOutput = false;
+            startInfo.RedirectStandardError = false;
+            Process.Start(startInfo).Dispose();
         }
 
         private void AdvancedFormResetButton_Click(object sender, EventArgs e)
@@ -1032,9 +1034,9 @@ namespace Norbevel.Deluxe.UI
             startInfo.Arguments = "lxterminal -e sh /home/pi/Norbevel/reset";
             startInfo.UseShellExecute = false;
             startInfo.CreateNoWindow = true;
-            startInfo.RedirectStandardOutput = true;
-            startInfo.RedirectStandardError = true;
-            Process.Start(startInfo);
+            startInfo.RedirectStandardOutput = false;
+            startInfo.RedirectStandardError = false;
+            Process.Start(startInfo).Dispose();
         }
 
         private void AdvancedFormCancelButton_Click(object sender, EventArgs e)
@@ -1052,9 +1054,9 @@ namespace Norbevel.Deluxe.UI
             startInfo.Arguments = "lxterminal";
             startInfo.UseShellExecute = false;
             startInfo.CreateNoWindow = true;
-            startInfo.RedirectStandardOutput = true;
-            startInfo.RedirectStandardError = true;
-            Process.Start(startInfo);
+            startInfo.RedirectStandardOutput = false;
+            startInfo.RedirectStandardError = false;
+            Process.Start(startInfo).Dispose();
         }
 
         private void CursorButton_Click(object sender, EventArgs e)
@@ -1074,9 +1076,9 @@ namespace Norbevel.Deluxe.UI
             startInfo.Arguments = "sh /home/pi/Norbevel/cursor";
             startInfo.UseShellExecute = false;
             startInfo.CreateNoWindow = true;
-            startInfo.RedirectStandardOutput = true;
-            startInfo.RedirectStandardError = true;
-            Process.Start(startInfo);
+            startInfo.RedirectStandardOutput = false;
+            startInfo.RedirectStandardError = false;
+            Process.Start(startInfo).Dispose();
         }
 
         private void ToggleCursorFormCancelButton_Click(object sender, EventArgs e)
@@ -1095,6 +1097,16 @@ namespace Norbevel.Deluxe.UI
 			if (disposing && (components != null))
 			{
 				components.Dispose();
+			}
+			if (disposing)
+			{
+				// The bitmaps loaded in InitializeComponent are released with the form.
+				foreach (Control control in Controls)
+					if (control is ButtonBase && ((ButtonBase)control).Image != null)
+						((ButtonBase)control).Image.Dispose();
+					else if (control is PictureBox && ((PictureBox)control).Image != null)
+						((PictureBox)control).Image.Dispose();
+				BackgroundImage.Dispose();
 			}
 			base.Dispose(disposing);
 		}
@@ -1232,7 +1244,7 @@ namespace Norbevel.Deluxe.UI
 
             this.CloseDiagButton.Image = new Bitmap(@"/home/pi/Norbevel/graphics/buttons/button_120_40_lw.png");
             this.CloseDiagButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-			this.CloseDiagButton.Location = new System.Drawing.Point(670, 300);
+			this.CloseDiagButton.Location = new System.Drawing.Point(526, 336);
 			this.CloseDiagButton.Name = "CloseDiagButton";
 			this.CloseDiagButton.Size = new System.Drawing.Size(120, 40);
             this.CloseDiagButton.Font = new System.Drawing.Font("Arial", 12, FontStyle.Bold);

@@ -72,6 +72,13 @@ namespace Norbevel.Deluxe.UI
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                // Disposing the form leaves its images alone, so the three bitmaps go here.
+                CancelButton.BackgroundImage.Dispose();
+                OkButton.BackgroundImage.Dispose();
+                BackgroundImage.Dispose();
+            }
             base.Dispose(disposing);
         }
         #endregion

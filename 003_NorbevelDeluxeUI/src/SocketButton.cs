@@ -162,6 +162,7 @@ namespace Norbevel.Deluxe.UI
                         pe.Graphics.DrawString(_PanelName, Font, _normalTextBrush, _square.X + (_square.Width - _panelSize.Width) / 2, _square.Y + (_square.Height - _panelSize.Height) / 2);
                 }
             }
+            _drawFormat.Dispose();
 
             base.OnPaint(pe);
         }
@@ -225,6 +226,10 @@ namespace Norbevel.Deluxe.UI
             {
                 components.Dispose();
             }
+            if (disposing)
+                foreach (IDisposable gdi in new IDisposable[] { _connectedPen, _disconnectedPen, _normalTextBrush, _pausedTextBrush,
+                    _disabledBrush, _runningBrush, _pausedBrush, _idleBrush, Font })
+                    gdi.Dispose();
             base.Dispose(disposing);
         }
 

@@ -88,7 +88,10 @@ namespace Norbevel.Deluxe.UI
                 _IsRunning = value;
                 this.socketButton.IsRunning = _IsRunning;
 
-                if (value)
+                // Paused takes priority here too, as in the IsPaused and RemainingTime setters.
+                if (IsPaused)
+                    this.RunStateLabel.Text = String.Format(DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.Socket_Paused), FormatTimespan(_RemainingTime));
+                else if (value)
                     this.RunStateLabel.Text = String.Format(DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.Socket_Running), FormatTimespan(_RemainingTime));
                 else
                     this.RunStateLabel.Text = string.Empty;

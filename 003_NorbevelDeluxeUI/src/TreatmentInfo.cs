@@ -216,6 +216,12 @@ namespace Norbevel.Deluxe.UI
         public void BuildStepDisplay()
         {
             TimesPanel.BackColor = Color.Transparent;
+            // Clear only removes the labels, so they and the fonts made for them are disposed.
+            foreach (Control old in TimesPanel.Controls.Cast<Control>().ToArray())
+            {
+                old.Font.Dispose();
+                old.Dispose();
+            }
             TimesPanel.Controls.Clear();
 
             //Cycle Label
@@ -251,7 +257,7 @@ namespace Norbevel.Deluxe.UI
 
                 string label = stepData.getLEDText();
 				
-				if (pauseDuration == "Pause: {0}"){
+				if (label == "Pause" && stepData.Duration != 0){
 					isPausedTreatment = 1;
 					Console.WriteLine("Treatment has a pause step!");
 				}

@@ -75,7 +75,8 @@ namespace Norbevel.Shell
 		internal static string EncryptOrDecryptDES(string Data, string key, string iv, CryptoAction Direction)
 		{
 			UnicodeEncoding UniEncoding = new UnicodeEncoding();
-			byte[] DataByte = UniEncoding.GetBytes(Data);
+			// Cipher text travels as Base64, since its bytes are not valid UTF-16 text.
+			byte[] DataByte = Direction == CryptoAction.actionDecrypt ? Convert.FromBase64String(Data) : UniEncoding.GetBytes(Data);
 
 			// Setup  
 			System.Text.Encoding Enc = new System.Text.UTF8Encoding();
@@ -112,7 +113,7 @@ namespace Norbevel.Shell
                 byte[] Result = outStream.ToArray();
 
                 // Return Stream's Data
-                return UniEncoding.GetString(Result, 0, Result.Length);
+                return Direction == CryptoAction.actionEncrypt ? Convert.ToBase64String(Result) : UniEncoding.GetString(Result, 0, Result.Length);
 			}
 		}
 
@@ -180,7 +181,8 @@ namespace Norbevel.Shell
 
                 using (CryptoStream csOutput = new CryptoStream(OutputStream, encrDecr, CryptoStreamMode.Write))
                 {
-                    int paddinglen = (8 - (int)InputStream.Length % 8);
+                    // Only the plain text is padded; cipher text is already whole blocks.
+                    int paddinglen = Direction == CryptoAction.actionEncrypt ? (8 - (int)InputStream.Length % 8) : 0;
 
                     InputStream.Position = 0;
                     OutputStream.Position = 0;
