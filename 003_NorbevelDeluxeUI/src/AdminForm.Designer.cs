@@ -918,10 +918,10 @@ namespace Norbevel.Deluxe.UI
             ProcessStartInfo startInfo = new ProcessStartInfo();
             startInfo.FileName = "sudo";
             startInfo.Arguments = "sh /home/pi/Norbevel/lwupdate";
-            // Nothing here reads the scripts' output, so it goes to this program's own output: a
-            // redirected pipe that nobody reads fills up and stops the script.
             startInfo.UseShellExecute = false;
             startInfo.CreateNoWindow = true;
+            // Nothing here reads the scripts' output, so it goes to this program's own output: a
+            // redirected pipe that nobody reads fills up and stops the script.
             startInfo.RedirectStandardOutput = false;
             startInfo.RedirectStandardError = false;
             Process.Start(startInfo).Dispose();
