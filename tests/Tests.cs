@@ -317,9 +317,10 @@ static class Tests
 		File.Delete(log);
 		using (var admin = new AdminForm())
 			Call(admin, "UpdateFormOKButton_Click", null, EventArgs.Empty);
-		for (int i = 0; i < 100 && !(File.Exists(log) && File.ReadAllText(log).Contains("lwupdate ran")); i++)
+		Func<bool> finished = () => File.Exists(log) && File.ReadAllText(log).Contains("lwupdate ran");
+		for (int i = 0; i < 100 && !finished(); i++)
 			Thread.Sleep(100);
-		Check(File.Exists(log) && File.ReadAllText(log).Contains("lwupdate ran"), "the update script to finish");
+		Check(finished(), "the update script to finish");
 	}
 
 	static void Run(string name, Action test)
