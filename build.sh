@@ -4,7 +4,7 @@ set -e
 cd "$(dirname "$0")"
 mkdir -p bin
 REFS="-r:System.dll -r:System.Drawing.dll -r:System.Windows.Forms.dll -r:System.Xml.dll -r:System.Core.dll"
-SRC=$(find 001_LanraTec 002_NorbevelDeluxeHW 003_NorbevelDeluxeUI -name '*.cs')
+SRC=$(find src -name '*.cs')
 mcs -sdk:4.5 -nowarn:436,618,612,168,219,414,169,649 -target:winexe -main:Norbevel.Deluxe.UI.Program \
 	-out:bin/NorbevelDeluxeUI.exe $REFS $SRC
 if [ -d tests ]; then
