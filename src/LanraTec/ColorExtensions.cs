@@ -135,9 +135,9 @@ namespace LanraTec
         {
             // The outputs all lie within 0..1, with hue below 1. For example, (255,0,0) gives hue
             // 0, saturation 1 and lightness 0.5.
-            float r = (float)color.R / 255f;
-            float g = (float)color.G / 255f;
-            float b = (float)color.B / 255f;
+            float r = color.R / 255f;
+            float g = color.G / 255f;
+            float b = color.B / 255f;
             float min = Math.Min(r, Math.Min(g, b));
             float max = Math.Max(r, Math.Max(g, b));
             lightness = (min + max) / 2f;
@@ -230,9 +230,9 @@ namespace LanraTec
         {
             // This repeats the formula in ColorToHSL; keep the two in step. Alpha is not
             // considered.
-            float r = (float)color.R / 255f;
-            float g = (float)color.G / 255f;
-            float b = (float)color.B / 255f;
+            float r = color.R / 255f;
+            float g = color.G / 255f;
+            float b = color.B / 255f;
             float min = Math.Min(r, Math.Min(g, b));
             float max = Math.Max(r, Math.Max(g, b));
             return (min + max) / 2f;
@@ -343,9 +343,9 @@ namespace LanraTec
             // 200, a BlendColor red of 100 and Percent 0.25, red becomes 0.25*100 + 0.75*200 =
             // 175.
             float r = 1 - Percent;
-            byte red = (byte)Math.Round((double)(Percent * BlendColor.R + r * color.R));
-            byte green = (byte)Math.Round((double)(Percent * BlendColor.G + r * color.G));
-            byte blue = (byte)Math.Round((double)(Percent * BlendColor.B + r * color.B));
+            byte red = (byte)Math.Round(Percent * BlendColor.R + r * color.R);
+            byte green = (byte)Math.Round(Percent * BlendColor.G + r * color.G);
+            byte blue = (byte)Math.Round(Percent * BlendColor.B + r * color.B);
             return Color.FromArgb(red, green, blue);
         }
 

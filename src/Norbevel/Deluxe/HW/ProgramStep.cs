@@ -30,7 +30,7 @@ namespace Norbevel.Deluxe.HW
             Flags       = pkt.getByte();
             // The duration byte counts whole minutes, so it spans 0 to 255 minutes. For example, 5
             // becomes 300 seconds in calculateStepTime.
-            Duration    = TimeSpan.FromMinutes((double)pkt.getByte());
+            Duration    = TimeSpan.FromMinutes(pkt.getByte());
             PowerPercent = pkt.getByte();
             FrequencyHz = pkt.getUShort();            
         }

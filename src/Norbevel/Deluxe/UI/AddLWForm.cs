@@ -345,7 +345,7 @@ namespace Norbevel.Deluxe.UI
 		{
 			Button button = (Button)sender;
 			// Cycles are capped at 255 to fit the byte they are saved as.
-			UpdateValue(button, CycleLabel.Text, 0, (byte)255);
+			UpdateValue(button, CycleLabel.Text, 0, byte.MaxValue);
 			button.Text = button.Tag.ToString();
 		}
 

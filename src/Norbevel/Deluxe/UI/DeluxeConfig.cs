@@ -73,7 +73,7 @@ namespace Norbevel.Deluxe.UI
 
 			//Get default if non-existant
 			if (!_config.ContainsKey(setting.ToString()))
-				_config.Add(setting.ToString(), ((Enum)setting).GetDescription());
+				_config.Add(setting.ToString(), setting.GetDescription());
 
 			return _config[setting.ToString()];
 		}

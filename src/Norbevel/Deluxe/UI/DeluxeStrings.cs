@@ -611,7 +611,7 @@ namespace Norbevel.Deluxe.UI
 
 			//Get default if non-existant
 			if (!_strings.ContainsKey(str.ToString()))
-				_strings.Add(str.ToString(), ((Enum)str).GetDescription());
+				_strings.Add(str.ToString(), str.GetDescription());
 
 			return _strings[str.ToString()];
 		}
@@ -674,7 +674,7 @@ namespace Norbevel.Deluxe.UI
 			// Step_Red only supplies the enum type. ToArray returns every Strings member, and each
 			// GetLocalizedString call adds the default for any member not yet in the dictionary.
 			// count ends as the number of members, not the number of new entries.
-			foreach (var item in ((Enum)str).ToArray())
+			foreach (var item in str.ToArray())
 			{
 				count++;
 				string s = GetLocalizedString((Strings)item);

@@ -115,7 +115,7 @@ namespace Norbevel.Deluxe.UI
             // A fresh machine gets its settings file with every default in it.
             if (!File.Exists(Path.Combine(DeluxeConfig.GetConfigDirectory(), "UIConfig.cfg")))
             {
-                foreach (Enum setting in ((Enum)DeluxeConfig.Settings.PORT).ToArray())
+                foreach (Enum setting in DeluxeConfig.Settings.PORT.ToArray())
                     DeluxeConfig.GetConfigValue((DeluxeConfig.Settings)setting);
                 DeluxeConfig.SaveConfiguration();
             }
