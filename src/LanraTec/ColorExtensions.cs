@@ -289,8 +289,6 @@ namespace LanraTec
             float min = System.Math.Min(r, System.Math.Min(g, b));
             float max = System.Math.Max(r, System.Math.Max(g, b));
 
-            float lightness = (min + max) / 2;
-
             if (min == max)
             {
                 return 0f;

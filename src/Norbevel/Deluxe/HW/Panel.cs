@@ -100,9 +100,7 @@ namespace Norbevel.Deluxe.HW
 
 		public bool IsTreatmentRunning()
 		{
-			bool retval;
-			retval = (CurrentTreatmentProgram != null);
-			return retval;
+			return CurrentTreatmentProgram != null;
 		}
 
 		/// <summary>
@@ -338,11 +336,7 @@ namespace Norbevel.Deluxe.HW
             if (CurrentTreatmentProgram == null)
                 return 0;
 
-            var status = Pic.getSocketStatus(Info.SocketIndex);
-            int seconds = status.SecondsRemaining;
-
-            return seconds;
-
+            return Pic.getSocketStatus(Info.SocketIndex).SecondsRemaining;
         }
 	}
 }

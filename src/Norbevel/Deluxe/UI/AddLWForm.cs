@@ -266,7 +266,7 @@ namespace Norbevel.Deluxe.UI
 			// Type in minutes, then seconds.
 			_kpd.Prompt = DeluxeStrings.GetLocalizedString(DeluxeStrings.Strings.CustomTreatments_Minutes);
 			// The keypad starts from the whole minutes of the current value, so 150 s shows 2.
-			_kpd.Value = Math.Floor(Math.Floor(TimeSpan.FromSeconds((int)button.Tag).TotalMinutes)).ToString();
+			_kpd.Value = Math.Floor(TimeSpan.FromSeconds((int)button.Tag).TotalMinutes).ToString();
 
 			if (_kpd.ShowDialog() == DialogResult.OK && !string.IsNullOrEmpty(_kpd.Value))
 			{

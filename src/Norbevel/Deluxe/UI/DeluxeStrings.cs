@@ -677,7 +677,7 @@ namespace Norbevel.Deluxe.UI
 			foreach (var item in str.ToArray())
 			{
 				count++;
-				string s = GetLocalizedString((Strings)item);
+				GetLocalizedString((Strings)item);
 			}
 			MessageBox.Show("Added " + count.ToString() + " strings, now saving", "Save String Sample");
 
@@ -787,8 +787,7 @@ namespace Norbevel.Deluxe.UI
 				{
 					using (TextReader tr = new StreamReader(file))
 					{
-						var strings = setSer.Deserialize(tr);
-						return (SerializableDictionary<string, string>)strings;
+						return (SerializableDictionary<string, string>)setSer.Deserialize(tr);
 					}
 				}
 				catch (Exception ex)

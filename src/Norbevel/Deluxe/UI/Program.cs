@@ -35,10 +35,7 @@ namespace Norbevel.Deluxe.UI
             {
                 //create the main Form
                 AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(CurrentDomain_UnhandledException);
-                MainForm frm;
-                frm = new MainForm();
-
-                Application.Run(frm);//start the application on the main form.
+                Application.Run(new MainForm());//start the application on the main form.
 
 
                 return _returnCode;
@@ -58,8 +55,7 @@ namespace Norbevel.Deluxe.UI
 
         private static void SetLanguage()
         {
-            string currentUICulture = _currentUICulture;
-            SetLanguage(currentUICulture);
+            SetLanguage(_currentUICulture);
         }
 
         public static bool SetLanguage(string culture)

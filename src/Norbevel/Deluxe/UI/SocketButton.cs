@@ -114,11 +114,6 @@ namespace Norbevel.Deluxe.UI
             pe.Graphics.FillEllipse(outerBrush, _inner);
             pe.Graphics.DrawEllipse(borderPen, _inner);
 
-            StringFormat _drawFormat = new StringFormat();
-            _drawFormat.Alignment = StringAlignment.Center;
-            _drawFormat.LineAlignment = StringAlignment.Center;
-
-
             if (!String.IsNullOrEmpty(_PanelName))
             {
                 // The measured size is cached until PanelName changes, and it is the full one-line
@@ -162,7 +157,6 @@ namespace Norbevel.Deluxe.UI
                         pe.Graphics.DrawString(_PanelName, Font, _normalTextBrush, _square.X + (_square.Width - _panelSize.Width) / 2, _square.Y + (_square.Height - _panelSize.Height) / 2);
                 }
             }
-            _drawFormat.Dispose();
 
             base.OnPaint(pe);
         }
