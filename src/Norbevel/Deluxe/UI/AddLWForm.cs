@@ -330,7 +330,7 @@ namespace Norbevel.Deluxe.UI
 		private void FreqButton_Click(object sender, System.EventArgs e)
 		{
 			Button button = (Button)sender;
-			UpdateValue(button, FreqLabel.Text, 0, 65535);
+			UpdateValue(button, FreqLabel.Text, 0, ushort.MaxValue);
 			button.Text = button.Tag.ToString();
 		}
 
