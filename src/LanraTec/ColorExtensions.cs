@@ -253,7 +253,7 @@ namespace LanraTec
             float min = System.Math.Min(r, System.Math.Min(g, b));
             float max = System.Math.Max(r, System.Math.Max(g, b));
 
-            float Lightness = (min + max) / 2;
+            float lightness = (min + max) / 2;
 
             if (min == max)
             {
@@ -263,7 +263,7 @@ namespace LanraTec
             {
                 float dif = max - min;
 
-                if (Lightness < 0.5f)
+                if (lightness < 0.5f)
                 {
                     return dif / (max + min);
                 }
@@ -340,10 +340,10 @@ namespace LanraTec
             // Percent is clamped to 0 to 1 and is the weight of BlendColor: with a red channel of
             // 200, a BlendColor red of 100 and Percent 0.25, red becomes 0.25*100 + 0.75*200 =
             // 175.
-            float r = 1 - Percent;
-            byte red = (byte)Math.Round(Percent * BlendColor.R + r * color.R);
-            byte green = (byte)Math.Round(Percent * BlendColor.G + r * color.G);
-            byte blue = (byte)Math.Round(Percent * BlendColor.B + r * color.B);
+            float sourcePercent = 1 - Percent;
+            byte red = (byte)Math.Round(Percent * BlendColor.R + sourcePercent * color.R);
+            byte green = (byte)Math.Round(Percent * BlendColor.G + sourcePercent * color.G);
+            byte blue = (byte)Math.Round(Percent * BlendColor.B + sourcePercent * color.B);
             return Color.FromArgb(red, green, blue);
         }
 

@@ -285,10 +285,10 @@ namespace Norbevel.Deluxe.HW
                 }
                 else
                 {
-                    int lol = CurrentTreatmentProgram.Info.NumCycles - (CurrentCycle + 1);
-                    if (lol > 0)
+                    int cyclesLeft = CurrentTreatmentProgram.Info.NumCycles - (CurrentCycle + 1);
+                    if (cyclesLeft > 0)
                     {
-                        seconds += ( lol * CycleTime );
+                        seconds += ( cyclesLeft * CycleTime );
                         System.Console.WriteLine("3rd if passes");
                     }
                 }

@@ -47,7 +47,7 @@ namespace Norbevel.Deluxe.UI
 		/// Created on first use by serialize or deserialize, and also used by both as their lock
 		/// object.
 		/// </summary>
-		private static XmlSerializer setSer = null;
+		private static XmlSerializer serializer = null;
 
 		#region Constructor
 
@@ -192,14 +192,14 @@ namespace Norbevel.Deluxe.UI
 			return Path.Combine(dir, "UIConfig.cfg");
 		}
 
-		private static bool serialize(SerializableDictionary<string, string> that, string file)
+		private static bool serialize(SerializableDictionary<string, string> dictionary, string file)
 		{
 			// One serializer is reused across calls, and it also serves as the lock object for
 			// reads and writes of the file.
-			if(setSer == null)
-				setSer = new XmlSerializer(typeof(SerializableDictionary<string, string>));
+			if(serializer == null)
+				serializer = new XmlSerializer(typeof(SerializableDictionary<string, string>));
 
-			lock (setSer)
+			lock (serializer)
 			{
 				try
 				{
@@ -208,7 +208,7 @@ namespace Norbevel.Deluxe.UI
 					// StreamWriter replaces any existing file content.
 					using (TextWriter tw = new StreamWriter(file))
 					{
-						setSer.Serialize(tw, that);
+						serializer.Serialize(tw, dictionary);
 						return true;
 					}
 				}
@@ -222,10 +222,10 @@ namespace Norbevel.Deluxe.UI
 
 		private static SerializableDictionary<string, string> deserialize(string file)
 		{
-			if (setSer == null)
-				setSer = new XmlSerializer(typeof(SerializableDictionary<string, string>));
+			if (serializer == null)
+				serializer = new XmlSerializer(typeof(SerializableDictionary<string, string>));
 
-			lock (setSer)
+			lock (serializer)
 			{
 				try
 				{
@@ -235,7 +235,7 @@ namespace Norbevel.Deluxe.UI
 					using (XmlReader xmlReader = XmlReader.Create(tr,
 						new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null }))
 					{
-						return (SerializableDictionary<string, string>)setSer.Deserialize(xmlReader);
+						return (SerializableDictionary<string, string>)serializer.Deserialize(xmlReader);
 					}
 				}
 				catch (Exception ex)

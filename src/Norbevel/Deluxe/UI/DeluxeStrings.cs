@@ -594,7 +594,7 @@ namespace Norbevel.Deluxe.UI
 		/// dictionary.
 		/// </summary>
 		private static SerializableDictionary<string, string> _strings;
-		private static XmlSerializer setSer = null;
+		private static XmlSerializer serializer = null;
 
 		/// <summary>
 		/// Adds the default for a missing key before returning it, so every string requested ends
@@ -744,21 +744,21 @@ namespace Norbevel.Deluxe.UI
 		/// The serializer is shared between saving and loading and is also used as the lock, so one
 		/// file operation runs at a time. Errors are shown in a message box and reported as false.
 		/// </summary>
-		private static bool serialize(SerializableDictionary<string, string> that, string file)
+		private static bool serialize(SerializableDictionary<string, string> dictionary, string file)
 		{
 			// The null check and creation happen before the lock, so two threads could each build
 			// a serializer on first use.
-			if (setSer == null)
-				setSer = new XmlSerializer(typeof(SerializableDictionary<string, string>));
+			if (serializer == null)
+				serializer = new XmlSerializer(typeof(SerializableDictionary<string, string>));
 
-			lock (setSer)
+			lock (serializer)
 			{
 				try
 				{
 					// StreamWriter overwrites an existing file.
 					using (TextWriter tw = new StreamWriter(file))
 					{
-						setSer.Serialize(tw, that);
+						serializer.Serialize(tw, dictionary);
 						return true;
 					}
 				}
@@ -778,16 +778,16 @@ namespace Norbevel.Deluxe.UI
 		/// </summary>
 		private static SerializableDictionary<string, string> deserialize(string file)
 		{
-			if (setSer == null)
-				setSer = new XmlSerializer(typeof(SerializableDictionary<string, string>));
+			if (serializer == null)
+				serializer = new XmlSerializer(typeof(SerializableDictionary<string, string>));
 
-			lock (setSer)
+			lock (serializer)
 			{
 				try
 				{
 					using (TextReader tr = new StreamReader(file))
 					{
-						return (SerializableDictionary<string, string>)setSer.Deserialize(tr);
+						return (SerializableDictionary<string, string>)serializer.Deserialize(tr);
 					}
 				}
 				catch (Exception ex)

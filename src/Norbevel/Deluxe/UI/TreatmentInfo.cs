@@ -19,7 +19,7 @@ namespace Norbevel.Deluxe.UI
         private Dictionary<int, Label> _StepLabels = new Dictionary<int, Label>(3);
         private bool _isLessThan60 = false;
         public string currentMode;
-        public string pauseDuration;
+        public string lastStepFormat;
         #endregion
 
         #region [Constructor]
@@ -270,14 +270,14 @@ namespace Norbevel.Deluxe.UI
                     stepLabel.BackColor = Color.Transparent;
                     stepLabel.Font = new Font("Arial", 12.0f, FontStyle.Bold);
                     stepLabel.Width = 145;
-                    string tempLabel;
+                    string stepName;
                     // In "TLi" mode, CustomName 0 names the step by its LED colour, while 1 and 2
                     // force the name. Any other mode shows the LED text as it is.
-                    if (currentMode == "TLi" && label == "BLUE" && stepData.CustomName == 0) tempLabel = "Infusion";
-                    else if (currentMode == "TLi" && label == "RED" && stepData.CustomName == 0) tempLabel = "Norbevel";
-                    else if (currentMode == "TLi" && stepData.CustomName == 1) tempLabel = "Norbevel";
-                    else if (currentMode == "TLi" && stepData.CustomName == 2) tempLabel = "Infusion";
-                    else tempLabel = label;
+                    if (currentMode == "TLi" && label == "BLUE" && stepData.CustomName == 0) stepName = "Infusion";
+                    else if (currentMode == "TLi" && label == "RED" && stepData.CustomName == 0) stepName = "Norbevel";
+                    else if (currentMode == "TLi" && stepData.CustomName == 1) stepName = "Norbevel";
+                    else if (currentMode == "TLi" && stepData.CustomName == 2) stepName = "Infusion";
+                    else stepName = label;
 					
 					if (label == "Pause") {
 						// Pause time over all cycles. For example, a 30 s pause with 4 cycles
@@ -287,10 +287,10 @@ namespace Norbevel.Deluxe.UI
 					}
                     // Tag keeps the format string, so Update can refresh the time on every tick
                     // without rebuilding the labels.
-                    stepLabel.Tag = tempLabel + ": {0}";
+                    stepLabel.Tag = stepName + ": {0}";
                     stepLabel.Text = string.Format(stepLabel.Tag.ToString(), FormatTimespan(TimeSpan.FromSeconds(stepData.Duration)));
 					
-					pauseDuration = stepLabel.Tag.ToString();
+					lastStepFormat = stepLabel.Tag.ToString();
 					
                     stepLabel.Dock = DockStyle.Left;
 
