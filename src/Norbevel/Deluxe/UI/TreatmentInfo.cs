@@ -19,7 +19,6 @@ namespace Norbevel.Deluxe.UI
         private Dictionary<int, Label> _StepLabels = new Dictionary<int, Label>(3);
         private bool _isLessThan60 = false;
         public string currentMode;
-        public string lastStepFormat;
         #endregion
 
         #region [Constructor]
@@ -289,9 +288,7 @@ namespace Norbevel.Deluxe.UI
                     // without rebuilding the labels.
                     stepLabel.Tag = stepName + ": {0}";
                     stepLabel.Text = string.Format(stepLabel.Tag.ToString(), FormatTimespan(TimeSpan.FromSeconds(stepData.Duration)));
-					
-					lastStepFormat = stepLabel.Tag.ToString();
-					
+
                     stepLabel.Dock = DockStyle.Left;
 
                     _StepLabels.Add(i, stepLabel);
